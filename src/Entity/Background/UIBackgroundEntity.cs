@@ -1,0 +1,31 @@
+using Sce.PlayStation.Core.Graphics;
+using Sce.PlayStation.HighLevel.GameEngine2D;
+using Sce.PlayStation.HighLevel.GameEngine2D.Base;
+
+using DimensionC.Support;
+
+namespace DimensionC.Entity.Background
+{
+	/// <summary>
+	/// Full-screen menu background stretched to the screen and drawn on layer 0.
+	/// </summary>
+	public class UIBackgroundEntity : BaseEntity
+	{		
+		public UIBackgroundEntity (string backgroundName)
+		{
+			graphics = new SpriteTile(AssetGetter.TextureGetter.GetBackgroundTexture("uiBackgrounds/" + AssetGetter.TextureGetter.ResolutionName + "/" + backgroundName));
+			// Stretched to the screen regardless of texture aspect ratio.
+			graphics.Scale = Global.ScreenSize;
+			
+			layer = 0;
+		}
+		
+		public override void OnExit ()
+		{
+			base.OnExit ();
+			//dispose texture
+			graphics.TextureInfo.Dispose();
+			graphics.TextureInfo = null;
+		}
+	}
+}
