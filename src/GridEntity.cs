@@ -107,7 +107,7 @@ namespace DimensionC
 			}
 		}
 
-		public void AddObject(int xTile, int yTile, GameObject.ObjectType type)
+		public void AddObject(int xTile, int yTile, Entity.GameObject.ObjectType type)
 		{
 			if (xTile < 0 || xTile > dimension.X - 1 || yTile < 0 || yTile > dimension.Y - 1)
 				return;
@@ -122,7 +122,7 @@ namespace DimensionC
 		{
 			if (xTile < 0 || xTile > dimension.X - 1 || yTile < 0 || yTile > dimension.Y - 1)
 				return;
-			List<GameObject.ObjectEntity> objects = null;
+			List<Entity.GameObject.ObjectEntity> objects = null;
 			if (grid[yTile][xTile] != null)
 			{
 				// Objects on the old tile are carried over to the replacement so changing a tile's

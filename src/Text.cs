@@ -1,6 +1,7 @@
 using Sce.PlayStation.HighLevel.GameEngine2D;
 using Sce.PlayStation.Core;
 using DimensionC.AssetGetter;
+using Sce.PlayStation.HighLevel.GameEngine2D.Base;
 
 namespace DimensionC
 {

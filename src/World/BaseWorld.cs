@@ -7,6 +7,7 @@ using Sce.PlayStation.HighLevel.GameEngine2D.Base;
 using DimensionC.Entity.UI;
 
 using DimensionC.Support;
+using DimensionC.AssetGetter;
 
 namespace DimensionC.World
 {

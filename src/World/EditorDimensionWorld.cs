@@ -7,6 +7,7 @@ using DimensionC.Support;
 using Sce.PlayStation.HighLevel.GameEngine2D.Base;
 using DimensionC.Entity.UI;
 using DimensionC.Entity.UI.Window;
+using Math = System.Math;
 
 namespace DimensionC.World
 {

@@ -5,7 +5,6 @@ using DimensionC.Entity.UI;
 using DimensionC.Support;
 using Sce.PlayStation.Core;
 using DimensionC.AssetGetter;
-using DimensionC.Layer;
 using Sce.PlayStation.Core.Input;
 using DimensionC.Entity.UI.Window;
 using Sce.PlayStation.HighLevel.GameEngine2D.Base;

@@ -7,7 +7,6 @@ using Sce.PlayStation.Core.Graphics;
 using Sce.PlayStation.Core.Audio;
 
 using DimensionC.Support;
-using DimensionC.Character;
 
 namespace DimensionC.Entity.Background
 {

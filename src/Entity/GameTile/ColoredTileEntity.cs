@@ -5,7 +5,6 @@ using DimensionC.World;
 using System.Collections.Generic;
 using Sce.PlayStation.Core;
 using Sce.PlayStation.HighLevel.GameEngine2D.Base;
-using DimensionC.AI;
 
 namespace DimensionC.Entity.GameTile
 {

@@ -2,6 +2,7 @@ using System;
 using Sce.PlayStation.Core;
 using Sce.PlayStation.HighLevel.GameEngine2D;
 using Sce.PlayStation.HighLevel.GameEngine2D.Base;
+using DimensionC.Support;
 
 namespace DimensionC.Entity.UI
 {

@@ -10,6 +10,7 @@ using Sce.PlayStation.HighLevel.GameEngine2D.Base;
 using DimensionC;
 using DimensionC.AssetGetter;
 using DimensionC.Support;
+using Math = System.Math;
 
 namespace DimensionC.Entity.UI
 {

@@ -3,7 +3,6 @@ using Sce.PlayStation.HighLevel.GameEngine2D;
 using Sce.PlayStation.Core;
 using DimensionC.AssetGetter;
 using DimensionC.Support;
-using DimensionC.SceneGetter;
 using Sce.PlayStation.Core.Input;
 using Sce.PlayStation.HighLevel.GameEngine2D.Base;
 
