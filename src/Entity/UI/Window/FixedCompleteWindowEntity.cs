@@ -124,7 +124,7 @@ namespace DimensionC.Entity.UI.Window
 			stars.Add(star);
 			
 			
-			star = new Spritemap(TextureGetter.GetTexture("uiTileObjects/uiStarTwo.png"));
+			star = new Spritemap(TextureGetter.GetTexture("uiTileObjects/uiStarThree.png"));
 			star.Position = stars[1].Position + new Vector2(75, 0);
 			star.Scale = star.TextureInfo.TileSizeInPixelsf;
 			star.CenterSprite();
