@@ -22,7 +22,7 @@ namespace Game.Tests
 		{
 			Assert.Equal(new[] { "LoadingWorld", "FenlaraSplashWorld", "TellerexSplashWorld", "MainMenuWorld" }, Game.Scenes(boot.Output).Take(4));
 			Assert.Contains("music: music.mp3", boot.Output);
-			Assert.Contains("label \"START GAME\" at (382,210) color (1,0.9,0.5,1)", boot.Output);
+			Assert.Contains("label \"START GAME\" at (382,256) color (1,0.9,0.5,1)", boot.Output);
 			Assert.Contains("label \"CREDITS\"", boot.Output);
 			Assert.Contains("label \"ERASE SAVE\"", boot.Output);
 			Assert.Equal(5, LevelGetter.GetLevelsNumber());

@@ -18,7 +18,7 @@ using DimensionC.Support;
 namespace DimensionC.World
 {
     /// <summary>
-    /// Main menu; entries map by index to the three actions set in the constructor.
+    /// Main menu; entries map by index to the four actions set in the constructor.
     /// </summary>
     public class MainMenuWorld : BaseMenuWorld
     {
@@ -30,11 +30,11 @@ namespace DimensionC.World
         {
             mainMenuEntity = new MainEntity();
 
-            mainSelectorEntity = new FixedSelectionEntity(new List<string>{"START GAME", "CREDITS", "ERASE SAVE"});
+            mainSelectorEntity = new FixedSelectionEntity(new List<string>{"START GAME", "LEVEL EDITOR", "CREDITS", "ERASE SAVE"});
             mainSelectorEntity.Position = new Vector2(mainSelectorEntity.Position.X + 10, mainSelectorEntity.Position.Y - 90);
 
-            // Order must match the labels: start, credits, erase save.
-            mainSelectorEntity.Functions = new List<Action>{GoToLevelSelector, GoToCredits, EraseSave};
+            // Order must match the labels: start, level editor, credits, erase save.
+            mainSelectorEntity.Functions = new List<Action>{GoToLevelSelector, GoToLevelEditor, GoToCredits, EraseSave};
         }
 
         public override void OnEnter ()
