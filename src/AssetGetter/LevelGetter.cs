@@ -116,6 +116,21 @@ namespace DimensionC.AssetGetter
 				// Close the file stream
 				levelFile.Close ();
 			}
+
+			// The last part also reads the user levels saved in earlier runs, under the paths
+			// AddUserLevel writes them to
+			if (number == MAX_NUMBER - 1 && Directory.Exists ("/Documents/UserLevels/"))
+			{
+				string[] userLevelFiles = Directory.GetFiles ("/Documents/UserLevels/");
+				Array.Sort (userLevelFiles, StringComparer.Ordinal);
+				foreach (string levelPath in userLevelFiles)
+				{
+					FileStream levelFile = File.OpenRead (levelPath);
+					userLevels.Add (new XmlSerializer (typeof(LevelData)).Deserialize (levelFile) as LevelData);
+					userLevelNames.Add (levelPath);
+					levelFile.Close ();
+				}
+			}
 		}
 
         /// <summary>

@@ -304,7 +304,8 @@ namespace DimensionC.Entity
 							{
 								markedPath.Add(touchCoordinatePosition);
 							}
-							pathDrawerEntity.MarkedPath = markedPath;
+							if(pathDrawerEntity != null)
+								pathDrawerEntity.MarkedPath = markedPath;
 						}
 					}
 				}
@@ -315,7 +316,8 @@ namespace DimensionC.Entity
 				// the player's own tile and is removed.
 				if(markedPath.Count > 1)
 				{
-					pathDrawerEntity.MarkedPath = markedPath;
+					if(pathDrawerEntity != null)
+						pathDrawerEntity.MarkedPath = markedPath;
 					releasedMotion = true;
 					markedPath.RemoveAt(0);
 				}
@@ -440,7 +442,8 @@ namespace DimensionC.Entity
 					if(markedPath.Count == 0)
 					{
 						releasedMotion = false;
-						pathDrawerEntity.ClearPath();
+						if(pathDrawerEntity != null)
+							pathDrawerEntity.ClearPath();
 					}
 				}
 			}
@@ -500,7 +503,8 @@ namespace DimensionC.Entity
 			//Set up to stop a player's movement & undo everything
 			markedPath.RemoveRange(0, markedPath.Count);
 			releasedMotion = false;
-			pathDrawerEntity.ClearPath();
+			if(pathDrawerEntity != null)
+				pathDrawerEntity.ClearPath();
 			numberOfMoves = 0;
 			(Director.Instance.CurrentScene as BaseWorld).WhiteLayer.Flash();
 			// UnDo plays its own sound each step, so the extra sound is only for zero or one
@@ -621,7 +625,8 @@ namespace DimensionC.Entity
 							// A blocked move cancels any remaining touch path.
 							markedPath.RemoveRange(0, markedPath.Count);
 							releasedMotion = false;
-							pathDrawerEntity.ClearPath();
+							if(pathDrawerEntity != null)
+								pathDrawerEntity.ClearPath();
 							bool playSound = false;
 							// A frustration sound starts only if none of them is already playing,
 							// so repeated blocked moves do not stack.

@@ -65,8 +65,8 @@ namespace DimensionC.World
 				}
 				storyLockedStars.Add(st);
 			}
-			// Stays empty: user levels get no star display.
-			List<int> userLockedStars = new List<int>();
+			// Zero stars for every user level: user levels get no star display.
+			List<int> userLockedStars = new List<int>(new int[LevelGetter.GetUserLevelsNumber()]);
 			
 			mainLevels=new LevelSelectorEntity(
 			                                  "",//Title

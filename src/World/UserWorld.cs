@@ -100,9 +100,8 @@ namespace DimensionC.World
 		{
 			base.LevelComplete ();
 
-			// Progress is keyed by level name, so two levels with the same name share one passed
-			// flag.
-			Global.UserPassedLevel[currentLevelName]=true;
+			// Progress is keyed by the level's path, as LevelGetter and the save file key it.
+			Global.UserPassedLevel[LevelGetter.UserLevelNames[Global.CurrentUserLevel]]=true;
 			
 			// Moves to the next level only while one exists, so the index never goes past the last
 			// user level.

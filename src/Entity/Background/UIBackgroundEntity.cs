@@ -23,8 +23,9 @@ namespace DimensionC.Entity.Background
 		public override void OnExit ()
 		{
 			base.OnExit ();
-			//dispose texture
-			graphics.TextureInfo.Dispose();
+			//dispose texture; an editor world entered again after a test play exits a second time
+			if (graphics.TextureInfo != null)
+				graphics.TextureInfo.Dispose();
 			graphics.TextureInfo = null;
 		}
 	}
