@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using DimensionC;
@@ -44,22 +43,6 @@ namespace Game.Tests
 		{
 			Editor("Start", "Down", "Down", "Cross");
 			Assert.True(File.Exists(FIRST));
-		}
-
-		private static string Run(string script)
-		{
-			ProcessStartInfo start = new ProcessStartInfo("dotnet", "\"" + typeof(AppMain).Assembly.Location + "\"");
-			start.RedirectStandardInput = true;
-			start.RedirectStandardOutput = true;
-			using (Process game = Process.Start(start))
-			{
-				game.StandardInput.Write(script);
-				game.StandardInput.Close();
-				string output = game.StandardOutput.ReadToEnd();
-				game.WaitForExit();
-				Assert.Equal(0, game.ExitCode);
-				return output;
-			}
 		}
 
 		[Fact]
@@ -158,7 +141,9 @@ namespace Game.Tests
 
 			Editor("Start", "Down", "Cross", "Start", "Down", "Cross");
 			Assert.True(File.Exists("/Documents/UserLevels/UserLevel 1.xml"));
-			Assert.Equal(2, LevelGetter.GetUserLevelsNumber());
+			Editor("touch 110,504");
+			Assert.True(File.Exists("/Documents/UserLevels/UserLevel 2.xml"));
+			Assert.Equal(3, LevelGetter.GetUserLevelsNumber());
 		}
 
 		[Fact]
@@ -193,7 +178,7 @@ namespace Game.Tests
 		{
 			SaveOneLevel();
 			Game.Play("Cross", "R", "wait 30", "Cross", "Right", "Right", "wait 90");
-			string output = Run("wait 450\nCross\nR\nwait 30\nshow\nTriangle\nCross\nCross\nCross\nRight\nRight\nRight\nRight\nwait 90\n");
+			string output = Game.NewStart("wait 450\nCross\nR\nwait 30\nshow\nTriangle\nCross\nCross\nCross\nRight\nRight\nRight\nRight\nwait 90\n");
 			Assert.Contains("label \"Total Levels: 1\"", output);
 			Assert.Contains("<LevelName>" + FIRST + "</LevelName>\n      <LevelPassed>true</LevelPassed>", File.ReadAllText(Game.SAVE).Replace("\r", ""));
 		}

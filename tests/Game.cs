@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using Sce.PlayStation.HighLevel.GameEngine2D;
@@ -68,6 +69,23 @@ namespace Game.Tests
 		public static string Play(params string[] lines)
 		{
 			return Run(string.Join("\n", lines) + "\n", () => Director.Instance.RunWithScene(new MainMenuWorld()));
+		}
+
+		/// <summary>Starts the program anew in its own process, with the same storage, and plays the script.</summary>
+		public static string NewStart(string script)
+		{
+			ProcessStartInfo start = new ProcessStartInfo("dotnet", "\"" + typeof(AppMain).Assembly.Location + "\"");
+			start.RedirectStandardInput = true;
+			start.RedirectStandardOutput = true;
+			using (Process game = Process.Start(start))
+			{
+				game.StandardInput.Write(script);
+				game.StandardInput.Close();
+				string output = game.StandardOutput.ReadToEnd();
+				game.WaitForExit();
+				Assert.Equal(0, game.ExitCode);
+				return output;
+			}
 		}
 
 		/// <summary>A fresh game: no save file, no user level, level 1 unlocked.</summary>

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using DimensionC;
@@ -180,19 +179,9 @@ namespace Game.Tests
 		public void ProgressIsThereOnTheNextStart()
 		{
 			Level(0, "Right", "Right", "Right", "Right", "wait 90");
-			ProcessStartInfo start = new ProcessStartInfo("dotnet", "\"" + typeof(AppMain).Assembly.Location + "\"");
-			start.RedirectStandardInput = true;
-			start.RedirectStandardOutput = true;
-			using (Process game = Process.Start(start))
-			{
-				game.StandardInput.Write("wait 450\nCross\nshow\n");
-				game.StandardInput.Close();
-				string output = game.StandardOutput.ReadToEnd();
-				game.WaitForExit();
-				Assert.Equal(0, game.ExitCode);
-				Assert.Equal(2, output.Split('\n').Count(l => l.StartsWith("sprite uiTileObjects/levelsNumber.png")));
-				Assert.Single(output.Split('\n'), l => l.StartsWith("sprite uiTileObjects/levelsStars.png tile 2 "));
-			}
+			string output = Game.NewStart("wait 450\nCross\nshow\n");
+			Assert.Equal(2, output.Split('\n').Count(l => l.StartsWith("sprite uiTileObjects/levelsNumber.png")));
+			Assert.Single(output.Split('\n'), l => l.StartsWith("sprite uiTileObjects/levelsStars.png tile 2 "));
 		}
 
 		[Fact]

@@ -118,7 +118,7 @@ namespace DimensionC.AssetGetter
 			}
 
 			// The last part also reads the user levels saved in earlier runs, under the paths
-			// AddUserLevel writes them to
+			// AddUserLevel writes them to.
 			if (number == MAX_NUMBER - 1 && Directory.Exists ("/Documents/UserLevels/"))
 			{
 				string[] userLevelFiles = Directory.GetFiles ("/Documents/UserLevels/");
