@@ -149,6 +149,8 @@ namespace Game.Tests
 		[Fact]
 		public void UserLevelsArePlayedMarkedPassedAndDeleted()
 		{
+			Game.Play("Cross", "R", "wait 30");
+			Assert.Equal(130f, Game.Nodes().OfType<LevelSelectorEntity>().First().Position.X);
 			SaveOneLevel();
 			Game.Play("Cross", "R", "wait 30");
 			Assert.Equal(130f, Game.Nodes().OfType<LevelSelectorEntity>().Last().Position.X);
