@@ -121,15 +121,23 @@ namespace Game.Tests
 			Assert.Contains("EDITOR", Game.Labels());
 			Assert.Contains("SAVE LEVEL", Game.Labels());
 
-			output = Editor("Start", "Down", "Cross", "Right", "Right", "wait 30");
+			output = Editor("Start", "Down", "Cross", "Right", "Right", "wait 30", "show");
 			Assert.Equal("EditorWorld", Game.Scenes(output).Last());
+			string shown = output.Substring(output.LastIndexOf("scene: EditorWorld"));
+			foreach (string drawn in new[] { "uiBackgrounds/960/LevelEditorBackground.png tile 0 at (0,0)", "uiTileObjects/uiHome.png tile 0 at (40,504)", "uiTileObjects/uiSave.png tile 0 at (110,504)",
+				"uiTileObjects/uiPlay.png tile 0 at (850,504)", "uiTileObjects/uiReset.png tile 0 at (920,504)", "gameObjects/endCoin.png tile 0 at (530,282)" })
+				Assert.Contains("sprite " + drawn, shown);
+			Assert.Matches(@"sprite tileObjects/playerSheet.png tile \d+ at \(430,282\)", shown);
 			LevelData data = Built();
 			Assert.Equal(3, data.Tiles.Count);
 			Assert.Equal(2, data.Objects.Single().Position.X);
 			Assert.Equal(0, data.PlayerPosition.X);
 
-			output = Editor("Start", "Down", "Cross", "Right", "Start", "Down", "Down", "Down", "Cross", "Start", "Down", "Down", "Cross", "Up", "Cross");
+			output = Editor("Start", "Down", "Cross", "Right", "Start", "Down", "Down", "Down", "Cross", "Start", "Down", "Down", "Cross", "show", "Up", "Cross");
 			Assert.Equal(new[] { "EditorWorld", "EditorTestingWorld", "EditorWorld", "MainMenuWorld" }, Game.Scenes(output).Skip(2));
+			shown = output.Substring(output.LastIndexOf("scene: EditorWorld"));
+			foreach (string drawn in new[] { "ui/pauseUI.png tile 0 at (480,297)", "uiTileObjects/uiClose.png tile 0 at (660,437)", "uiTileObjects/uiPlay.png tile 1 at (405,291)", "ui/WhiteLayer.png tile 0 at (0,0)" })
+				Assert.Contains("sprite " + drawn, shown);
 		}
 
 		[Fact]

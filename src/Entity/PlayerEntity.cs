@@ -198,6 +198,8 @@ namespace DimensionC.Entity
 		
 		public override void OnEnter()
 		{
+			// OnExit drops the texture, so a world entered again gives it back.
+			graphics.TextureInfo = TextureGetter.GetTexture("tileobjects/playerSheet.png");
 			base.OnEnter();
 		}
 		

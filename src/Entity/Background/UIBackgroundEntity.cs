@@ -11,21 +11,31 @@ namespace DimensionC.Entity.Background
 	/// </summary>
 	public class UIBackgroundEntity : BaseEntity
 	{		
+		string backgroundPath;
+
 		public UIBackgroundEntity (string backgroundName)
 		{
-			graphics = new SpriteTile(AssetGetter.TextureGetter.GetBackgroundTexture("uiBackgrounds/" + AssetGetter.TextureGetter.ResolutionName + "/" + backgroundName));
+			backgroundPath = "uiBackgrounds/" + AssetGetter.TextureGetter.ResolutionName + "/" + backgroundName;
+			graphics = new SpriteTile(AssetGetter.TextureGetter.GetBackgroundTexture(backgroundPath));
 			// Stretched to the screen regardless of texture aspect ratio.
 			graphics.Scale = Global.ScreenSize;
 			
 			layer = 0;
 		}
 		
+		public override void OnEnter ()
+		{
+			// OnExit disposes the texture, so a world entered again loads the file again.
+			if (graphics.TextureInfo == null)
+				graphics.TextureInfo = AssetGetter.TextureGetter.GetBackgroundTexture(backgroundPath);
+			base.OnEnter ();
+		}
+		
 		public override void OnExit ()
 		{
 			base.OnExit ();
-			//dispose texture; an editor world entered again after a test play exits a second time
-			if (graphics.TextureInfo != null)
-				graphics.TextureInfo.Dispose();
+			//dispose texture
+			graphics.TextureInfo.Dispose();
 			graphics.TextureInfo = null;
 		}
 	}

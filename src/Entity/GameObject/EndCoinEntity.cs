@@ -42,6 +42,9 @@ namespace DimensionC.Entity.GameObject
 		
 		public override void OnEnter ()
 		{
+			// Dispose drops the textures when the tile leaves, so a world entered again gives them back.
+			graphics.TextureInfo = TextureGetter.GetTexture(@"gameObjects/endCoin.png");
+			glowSprite.TextureInfo = TextureGetter.GetTexture(@"gameObjects/seedGlow.png");
 			AddChild(glowSprite);
 			base.OnEnter ();
 		}

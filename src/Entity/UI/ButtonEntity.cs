@@ -16,6 +16,7 @@ namespace DimensionC.Entity.UI
 		protected Support.Spritemap spriteMap;
 		protected Bounds2 buttonBounds;
 		protected Action function;
+		protected TextureInfo buttonTexture;
 		
 		public bool Active { get; set;}
 		
@@ -25,6 +26,7 @@ namespace DimensionC.Entity.UI
 			function = buttonFunction;
 			Active = true;
 			
+			buttonTexture = textureInfo;
 			spriteMap = new Support.Spritemap(textureInfo);
 			spriteMap.Scale = spriteMap.TextureInfo.TileSizeInPixelsf;
 			if(scale)
@@ -38,6 +40,13 @@ namespace DimensionC.Entity.UI
 			// Bounds are fixed here from the constructor position; moving the button later does
 			// not move its hit area.
 			buttonBounds = new Bounds2(position - (spriteMap.Scale / 2), position + (spriteMap.Scale / 2));
+		}
+
+		public override void OnEnter ()
+		{
+			// OnExit drops the texture, so a world entered again gives it back.
+			graphics.TextureInfo = buttonTexture;
+			base.OnEnter ();
 		}
 
 		public override void OnExit ()

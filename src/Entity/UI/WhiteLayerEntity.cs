@@ -25,6 +25,12 @@ namespace DimensionC.Entity.UI
 			graphics.Color = new Vector4(1,1,1,1);
 			graphics.RunAction(new TintTo(new Vector4(1,1,1,0), 1.5f));
 		}
+		public override void OnEnter()
+		{
+			// OnExit drops the texture, so a world entered again gives it back.
+			graphics.TextureInfo = TextureGetter.GetTexture(@"ui/WhiteLayer.png");
+			base.OnEnter();
+		}
 		public override void OnExit()
 		{
 			base.OnExit();

@@ -17,6 +17,7 @@ namespace DimensionC.Entity.UI.Window
 	{
 		List<Text> textChoices;
 		List<Spritemap> spritemapChoices;
+		List<string> iconPaths;
 		Text windowNameText;
 		Text hintText;
 		int currentIndex;
@@ -60,6 +61,7 @@ namespace DimensionC.Entity.UI.Window
 			
 			textChoices = new List<Text> ();
 			spritemapChoices = new List<Spritemap> ();
+			iconPaths = choicesPaths;
 			// Splits the space left after the margins and the title evenly among the choices; zero
 			// choices gives a division by zero, and later indexing of the last choice fails.
 			float sepHeight = (graphics.Scale.Y - 240 - windowNameText.Height) / (choices.Count);
@@ -102,6 +104,10 @@ namespace DimensionC.Entity.UI.Window
 			}
 			foreach (Spritemap icon in spritemapChoices) {
 				AddChild (icon, 1);
+			}
+			// OnExit drops the icons' textures, so a world entered again gives them back.
+			for (int i = 0; i < spritemapChoices.Count; i++) {
+				spritemapChoices [i].TextureInfo = AssetGetter.TextureGetter.GetTexture ("uiTileObjects/" + iconPaths [i]);
 			}
 			AddChild (windowNameText, 1);
 			UpdateList ();

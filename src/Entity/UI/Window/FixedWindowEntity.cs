@@ -16,10 +16,12 @@ namespace DimensionC.Entity.UI.Window
 		public bool IsVisible { get; set; }
 		protected TintTo alphaTweener;
 		protected ButtonEntity closeButton;
+		string backgroundName;
 		
 		public FixedWindowEntity (string background)
 		{
 			IsVisible = false;
+			backgroundName = background;
 			graphics = new SpriteTile(TextureGetter.GetTexture(background));
 			// Starts fully transparent; ShowWindow fades it in.
 			graphics.Color = new Vector4(1, 1, 1, 0);
@@ -42,6 +44,8 @@ namespace DimensionC.Entity.UI.Window
 
 		public override void OnEnter ()
 		{
+			// OnExit drops the texture, so a world entered again gives it back.
+			graphics.TextureInfo = TextureGetter.GetTexture(backgroundName);
 			base.OnEnter ();
 			AddChild(closeButton);
 		}
