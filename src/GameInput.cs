@@ -45,11 +45,14 @@ namespace DimensionC
 							r = GameInputButtonState.Pressed;
 						}
 					}
+					else if (oldCard > 135 || oldCard < -135)
+					{
+						r = GameInputButtonState.Released;
+					}
 				}
-				else
+				else if (oldCard > 135 || oldCard < -135)
 				{
-					// Leaving the dead zone from any direction reports Released here, even if the
-					// stick was not pointing left.
+					// Returning to the dead zone reports Released only if the stick was pointing left.
 					r = GameInputButtonState.Released;
 				}
 			}
@@ -104,8 +107,12 @@ namespace DimensionC
 							r = GameInputButtonState.Pressed;
 						}
 					}
+					else if ((0 <= oldCard && oldCard < 45) || (0 >= oldCard && oldCard > -45))
+					{
+						r = GameInputButtonState.Released;
+					}
 				}
-				else
+				else if ((0 <= oldCard && oldCard < 45) || (0 >= oldCard && oldCard > -45))
 				{
 					r = GameInputButtonState.Released;
 				}
@@ -162,8 +169,12 @@ namespace DimensionC
 							r = GameInputButtonState.Pressed;
 						}
 					}
+					else if (oldCard > -135 && oldCard < -45)
+					{
+						r = GameInputButtonState.Released;
+					}
 				}
-				else
+				else if (oldCard > -135 && oldCard < -45)
 				{
 					r = GameInputButtonState.Released;
 				}
@@ -219,8 +230,12 @@ namespace DimensionC
 							r = GameInputButtonState.Pressed;
 						}
 					}
+					else if (oldCard > 45 && oldCard < 135)
+					{
+						r = GameInputButtonState.Released;
+					}
 				}
-				else
+				else if (oldCard > 45 && oldCard < 135)
 				{
 					r = GameInputButtonState.Released;
 				}

@@ -32,7 +32,7 @@ namespace DimensionC
 		{
 			get
 			{
-				return textLabel.Position;
+				return textLabel.Position.Multiply(-1.0f);
 			}
 			set
 			{

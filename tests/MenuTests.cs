@@ -3,7 +3,9 @@ using System.Linq;
 using DimensionC;
 using DimensionC.AssetGetter;
 using DimensionC.Entity.UI;
+using DimensionC.Entity.UI.Window;
 using DimensionC.Support;
+using Sce.PlayStation.Core;
 using Xunit;
 
 namespace Game.Tests
@@ -19,6 +21,11 @@ namespace Game.Tests
 		[Fact]
 		public void CreditsShowEveryTitleAndNameAndGoBack()
 		{
+			Game.Play();
+			Text credits = Game.Find<FixedSelectionEntity>().TextChoices[2];
+			Assert.Equal(new Vector2(credits.Width / 2, credits.Height / 2), credits.Origin);
+			// The left end of the CREDITS text, which is drawn from (414.4,164).
+			Assert.Equal("CreditsWorld", Game.Scenes(Game.Play("touch 420,180")).Last());
 			string output = Game.Play("Down", "Down", "Cross");
 			Assert.Equal("CreditsWorld", Game.Scenes(output).Last());
 			Assert.Contains("CREDITS", Game.Labels());

@@ -33,6 +33,23 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void LevelFilesPastAMultipleOfFiveAreLoadedToo()
+		{
+			string extra = "/Application/assets/levels/Level6.xml";
+			File.Copy("/Application/assets/levels/Level1.xml", extra);
+			try
+			{
+				Game.NewGame();
+				Game.NewStart("wait 450\nCross\nCross\nCross\nRight\nRight\nRight\nRight\nwait 90\n");
+			}
+			finally
+			{
+				File.Delete(extra);
+			}
+			Assert.Equal(6, File.ReadAllText(Game.SAVE).Split("<int>").Length - 1);
+		}
+
+		[Fact]
 		public void EveryShippedLevelPassesTheGamesOwnChecks()
 		{
 			foreach (string file in Directory.GetFiles("/Application/assets/levels"))

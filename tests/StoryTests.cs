@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using DimensionC;
 using DimensionC.Entity;
 using DimensionC.Entity.GameObject;
@@ -8,6 +9,7 @@ using DimensionC.Entity.GameTile;
 using DimensionC.Entity.UI;
 using DimensionC.Support;
 using DimensionC.World;
+using Sce.PlayStation.Core;
 using Sce.PlayStation.HighLevel.GameEngine2D;
 using Xunit;
 
@@ -92,6 +94,7 @@ namespace Game.Tests
 			Global.CurrentStoryLevel = 0;
 			Game.Play("Cross", "Cross", "Right");
 			Assert.Contains(" A seed has fallen far from its tree.", Game.Labels());
+			Assert.Contains("(X) to Close", Game.Labels());
 			Assert.Equal("MOVES 0", Moves());
 			Assert.Single(Game.Nodes().OfType<TutorialImage>());
 			Assert.Contains("LEVEL 1", Game.Labels());
@@ -106,6 +109,21 @@ namespace Game.Tests
 			Assert.Contains("sound: game/End2.wav", output);
 			Assert.Equal("LevelCompleteWorld", Game.Scenes(output).Last());
 		}
+
+		[Fact]
+		public void TheStickReleasesOnlyTheDirectionItWasPushedIn()
+		{
+			PropertyInfo stick = typeof(GamePadData).GetProperty("AnalogLeft");
+			stick.SetValue(Input2.GamePad0, new Vector2(0f, -1f));
+			GameInput.Update(0f);
+			Assert.Equal(GameInputButtonState.Pressed, GameInput.Up());
+			stick.SetValue(Input2.GamePad0, new Vector2(0f, 0f));
+			GameInput.Update(0f);
+			Assert.Equal(GameInputButtonState.Released, GameInput.Up());
+			Assert.Equal(new[] { GameInputButtonState.Up, GameInputButtonState.Up, GameInputButtonState.Up }, new[] { GameInput.Left(), GameInput.Right(), GameInput.Down() });
+			GameInput.Update(0f);
+		}
+
 		[Fact]
 		public void DrawnTouchPathIsWalkedTileByTileAndFades()
 		{
@@ -138,11 +156,14 @@ namespace Game.Tests
 		{
 			Level(1, "Start", "Right");
 			Assert.Contains("RESTART LEVEL", Game.Labels());
+			Assert.Contains("(X) to Choose", Game.Labels());
 			Assert.Equal("MOVES 0", Moves());
 			Level(1, "Start", "Start", "touch 897,28", "Triangle", "Cross", "Right");
 			Assert.DoesNotContain("RESTART LEVEL", Game.Labels());
 			Assert.Equal("MOVES 1", Moves());
 			Assert.Equal("LevelSelectorWorld", Game.Scenes(Level(1, "Start", "Down", "Cross")).Last());
+			// The foot of the LEVELS text, which is drawn from (405,228.67).
+			Assert.Equal("LevelSelectorWorld", Game.Scenes(Level(1, "Start", "touch 420,235")).Last());
 			Assert.Equal("MainMenuWorld", Game.Scenes(Level(1, "Start", "touch 420,350")).Last());
 		}
 

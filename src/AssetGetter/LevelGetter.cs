@@ -43,6 +43,11 @@ namespace DimensionC.AssetGetter
         private static int chunkOfLevels;
 
         /// <summary>
+        /// The number of level files
+        /// </summary>
+        private static int numberOfLevels;
+
+        /// <summary>
         /// The current number of user levels read
         /// </summary>
         private static int userLevelIndexNumber;
@@ -85,7 +90,8 @@ namespace DimensionC.AssetGetter
 		public static void Intialize ()
 		{	
 			// Set the number of levels to read per iteration
-			chunkOfLevels = Directory.GetFiles ("/Application/assets/levels/").Length / MAX_NUMBER;
+			numberOfLevels = Directory.GetFiles ("/Application/assets/levels/").Length;
+			chunkOfLevels = numberOfLevels / MAX_NUMBER;
 		}
 	
 		/// <summary>
@@ -97,9 +103,9 @@ namespace DimensionC.AssetGetter
 			Console.WriteLine ("Loading Game Levels from " + (number * chunkOfLevels) + "...");
 
 			// Part n reads Level(n*chunk+1) up to Level(n*chunk+chunk). With 23 files, chunk is
-			// 23/5 = 4, so parts 0 to 4 load levels 1 to 20, and any leftover files are never
-			// read.
-			for (int count = (number * chunkOfLevels); count < (number * chunkOfLevels) + chunkOfLevels; count++)
+			// 23/5 = 4, so parts 0 to 3 load levels 1 to 16, and the last part reads the rest.
+			int lastLevel = (number == MAX_NUMBER - 1) ? numberOfLevels : (number * chunkOfLevels) + chunkOfLevels;
+			for (int count = (number * chunkOfLevels); count < lastLevel; count++)
 			{
 				// Read the xml file
 				FileStream levelFile = File.OpenRead ("/Application/assets/levels/Level" + (count + 1) + ".xml");

@@ -110,6 +110,7 @@ namespace DimensionC.Entity.UI.Window
 				spritemapChoices [i].TextureInfo = AssetGetter.TextureGetter.GetTexture ("uiTileObjects/" + iconPaths [i]);
 			}
 			AddChild (windowNameText, 1);
+			AddChild (hintText, 1);
 			UpdateList ();
 		}
 
@@ -192,7 +193,7 @@ namespace DimensionC.Entity.UI.Window
 					for (int i = 0; i < textChoices.Count; ++i) {
 						// The hit box reaches left by the icon width, so touching the icon also
 						// picks that choice.
-						Vector2 posTopLeft = textChoices [i].Position.Add (textChoices [i].Origin.Subtract(new Vector2(spritemapChoices[i].Scale.X, 0)));
+						Vector2 posTopLeft = textChoices [i].Position.Subtract (textChoices [i].Origin.Add(new Vector2(spritemapChoices[i].Scale.X, 0)));
 						Vector2 posBottomRight = textChoices [i].Position.Add (new Vector2 (textChoices [i].Width + spritemapChoices[i].Scale.X, textChoices [i].Height));
 						
 						Bounds2 bounds = new Bounds2 (posTopLeft, posBottomRight);
@@ -209,7 +210,7 @@ namespace DimensionC.Entity.UI.Window
 					Vector2 screenPos =  Input2.Touch00.Pos.Add(new Vector2(1, 1)).Multiply (Global.ScreenSize).Divide (2);
 					Vector2 distance = screenPos.Subtract (Position);
 					for (int i = 0; i < textChoices.Count; ++i) {
-						Vector2 posTopLeft = textChoices [i].Position.Add (textChoices [i].Origin.Subtract(new Vector2(spritemapChoices[i].Scale.X, 0)));
+						Vector2 posTopLeft = textChoices [i].Position.Subtract (textChoices [i].Origin.Add(new Vector2(spritemapChoices[i].Scale.X, 0)));
 						Vector2 posBottomRight = textChoices [i].Position.Add (new Vector2 (textChoices [i].Width + spritemapChoices[i].Scale.X, textChoices [i].Height));
 						
 						Bounds2 bounds = new Bounds2 (posTopLeft, posBottomRight);

@@ -116,9 +116,9 @@ namespace DimensionC.Entity.UI.Window
 
                 for (int i = 0; i < textChoices.Count; i++)
                 {
-                    // Box starts at Position+Origin but ends at Position+size, so it depends on
+                    // Box starts at Position-Origin but ends at Position+size, so it depends on
                     // the origin CenterOO set.
-                    Bounds2 b = new Bounds2(textChoices[i].Position + textChoices[i].Origin, textChoices[i].Position + new Vector2(textChoices[i].Width, textChoices[i].Height));
+                    Bounds2 b = new Bounds2(textChoices[i].Position - textChoices[i].Origin, textChoices[i].Position + new Vector2(textChoices[i].Width, textChoices[i].Height));
 
                     if(b.IsInside(touchPos))
                     {
@@ -141,7 +141,7 @@ namespace DimensionC.Entity.UI.Window
 
                 for (int i = 0; i < textChoices.Count; i++)
                 {
-                    Bounds2 b = new Bounds2(textChoices[i].Position + textChoices[i].Origin, textChoices[i].Position + new Vector2(textChoices[i].Width, textChoices[i].Height));
+                    Bounds2 b = new Bounds2(textChoices[i].Position - textChoices[i].Origin, textChoices[i].Position + new Vector2(textChoices[i].Width, textChoices[i].Height));
 
                     if (b.IsInside(touchPos))
                     {

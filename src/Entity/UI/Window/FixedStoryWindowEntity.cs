@@ -82,6 +82,7 @@ namespace DimensionC.Entity.UI.Window
 			foreach (Text t in sentences) {
 				AddChild (t, 1);
 			}
+			AddChild (hintText, 1);
 		}
 
 		public override void CloseWindow ()

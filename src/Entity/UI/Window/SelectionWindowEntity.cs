@@ -119,7 +119,7 @@ namespace DimensionC.Entity.UI.Window {
 					for (int i = 0; i < textChoices.Count; i++) {
 						Vector2 lphPos;
 						Vector2 rphPos;
-						lphPos = (textChoices[i].Position.Add(textChoices[i].Origin));
+						lphPos = (textChoices[i].Position.Subtract(textChoices[i].Origin));
 						rphPos = textChoices[i].Position;
 						Bounds2 bdsToCheck = new Bounds2(lphPos, (rphPos.Add(new Vector2(textChoices[i].Width, textChoices[i].Height))));
 						if (bdsToCheck.IsInside(testPos)) {
