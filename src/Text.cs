@@ -8,6 +8,7 @@ namespace DimensionC
 	public class Text : Node
 	{
 		private Label textLabel;
+		private FontMap textFontMap;
 		
 		public float Width
 		{
@@ -69,6 +70,7 @@ namespace DimensionC
 		public Text(string text, FontMap fontMap)
 		{
 			textLabel = new Label(text, fontMap);
+			textFontMap = fontMap;
 		}
 		
 		public override void OnEnter()
@@ -77,6 +79,7 @@ namespace DimensionC
 			
 			// The label is attached only on entry and released with all children on exit, so one
 			// instance can be re-entered.
+			textLabel.FontMap = textFontMap;
 			AddChild(textLabel);
 		}
 		

@@ -78,8 +78,8 @@ namespace DimensionC.AssetGetter
 		/// </summary>
 		public static void PlayMenuMusic ()
 		{
-			// Asking for the menu music again while it plays leaves it untouched, with no fade.
-			if(currentPlayedTrack == "music.mp3")
+			// Asking for the menu music again while it plays or is due leaves it untouched, with no fade.
+			if(nextPlayedTrack == "music.mp3")
 				return;
 			
 			nextPlayedTrack = "music.mp3";
@@ -95,8 +95,8 @@ namespace DimensionC.AssetGetter
 		/// </param>
 		public static void PlayLevelTrack (int backgroundNumber)
 		{
-			// If the playing track is the same as the level track, do nothing
-			if (currentPlayedTrack == levelTracksFileName[backgroundNumber])
+			// If the level track is already the next track to play, do nothing
+			if (nextPlayedTrack == levelTracksFileName[backgroundNumber])
 				return;
 			
 			// The new track only starts on a later Update, after the current one has faded out.

@@ -144,11 +144,11 @@ namespace DimensionC.Support
 			}
 			
 			// FileMode.Create overwrites any earlier save.
-			FileStream ws = new FileStream(SAVE_FILE_NAME, FileMode.Create);
-			XmlSerializer xs = new XmlSerializer(typeof(SaveData));
-			xs.Serialize(ws, data);
-			
-			ws.Close();
+			using (FileStream ws = new FileStream(SAVE_FILE_NAME, FileMode.Create))
+			{
+				XmlSerializer xs = new XmlSerializer(typeof(SaveData));
+				xs.Serialize(ws, data);
+			}
 		}
 		
 		public static void LoadGame()

@@ -189,6 +189,7 @@ namespace DimensionC.Entity.UI
             //it is time to attach the cuurrentSelectedTile that points toward the current level
             currentSelectedTile = new SpriteTile(TextureGetter.GetTexture("ui/currentSelection.png"));
             currentSelectedTile.Scale = currentSelectedTile.TextureInfo.TileSizeInPixelsf;
+            AddChild(currentSelectedTile);
 
             //lastly get the hint
             hintText = new Text(hint, FontGetter.GetFont(FontSize.VerySmall));
