@@ -16,7 +16,7 @@ namespace DimensionC
 			graphics.Scale = graphics.TextureInfo.TextureSizef;
 			graphics.CenterSprite(tutorialData.Origin);
             // Layer 35 sets where the image is drawn among other layers.
-            layer = 35;
+            layer = Support.LayerConstant.TUTORIAL_LAYER;
         }
         public override void OnExit()
         {

@@ -38,7 +38,7 @@ namespace DimensionC.Entity
 
             graphics = temp;
 
-            layer = 40;
+            layer = Support.LayerConstant.PARTICLE_LAYER;
 		}
 
         public override void OnEnter ()

@@ -137,7 +137,7 @@ namespace DimensionC.Entity
 				// Every lock color starts with zero keys, so lookups never miss a color.
 				Keys.Add(v, 0);
 			}
-			layer = 30;
+			layer = LayerConstant.PLAYER_LAYER;
 			//SoundEffects
 			IntializeSoundEffects();
 		}

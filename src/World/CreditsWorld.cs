@@ -31,7 +31,7 @@ namespace DimensionC.World
             creditsEntity = new CreditsEntity(40, 40);
             // Home button sits in the top-left corner, 40 in from each edge.
             homeButton = new ButtonEntity(new Vector2(40, Global.ScreenSize.Y - 40), TextureGetter.GetTexture("uiTileObjects/uiHome.png"), MainMenu, false);
-            homeButton.layer = 60;
+            homeButton.layer = LayerConstant.HUD_LAYER;
             backSound = DimensionC.Support.Global.menuBackSound;
         }
 

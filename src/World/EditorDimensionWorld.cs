@@ -49,7 +49,7 @@ namespace DimensionC.World
             selectionWindow.Functions.Add(GoToEditor);
 
             homeButton = new ButtonEntity(new Vector2(40, Global.ScreenSize.Y - 40), TextureGetter.GetTexture("uiTileObjects/uiHome.png"), MainMenu, false);
-            homeButton.layer = 60;
+            homeButton.layer = LayerConstant.HUD_LAYER;
         }
 
         public override void OnEnter()

@@ -38,19 +38,19 @@ namespace DimensionC.World
 	
 			homeEntity = new ButtonEntity(new Vector2(40, Global.ScreenSize.Y - 40), TextureGetter.GetTexture("uiTileObjects/uiHome.png"), MainMenu, false);
 			// Buttons go on layer 60 so they draw above the editor.
-			homeEntity.layer = 60;
+			homeEntity.layer = LayerConstant.HUD_LAYER;
 		
 			resetEntity = new ButtonEntity(new Vector2(Global.ScreenSize.X - 40, Global.ScreenSize.Y - 40), 
 			                                    TextureGetter.GetTexture("uiTileObjects/uiReset.png"), ResetLevel, false);
-			resetEntity.layer = 60;
+			resetEntity.layer = LayerConstant.HUD_LAYER;
 			
 			saveEntity = new ButtonEntity(new Vector2(110, Global.ScreenSize.Y - 40), 
 				                                    TextureGetter.GetTexture("uiTileObjects/uiSave.png"), SaveLevel, false);
-			saveEntity.layer = 60;
+			saveEntity.layer = LayerConstant.HUD_LAYER;
 			
 			playEntity = new ButtonEntity(new Vector2(Global.ScreenSize.X - 110, Global.ScreenSize.Y - 40), 
                						     	TextureGetter.GetTexture("uiTileObjects/uiPlay.png"), TestLevel, false);
-			playEntity.layer = 60;
+			playEntity.layer = LayerConstant.HUD_LAYER;
 
 			errorWindow = new FixedStoryWindowEntity("Errors", "None");
 			errorWindow.Position = errorWindow.Position.Add(new Vector2(0, 25));

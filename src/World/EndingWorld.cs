@@ -19,7 +19,7 @@ namespace DimensionC.World
 			LevelSelector,
 			false
 			);
-			homeButton.layer = 60;
+			homeButton.layer = LayerConstant.HUD_LAYER;
 			backSound = Global.menuBackSound;
 		}
 		

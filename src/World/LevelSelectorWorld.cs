@@ -127,7 +127,7 @@ namespace DimensionC.World
 			                      EnableUserLevels
 			                      ,false);
 			userLevelsButton.Visible=false;
-			userLevelsButton.layer=60;
+			userLevelsButton.layer=LayerConstant.HUD_LAYER;
 			
 			storyLevelsButton=new ButtonEntity(
 			                      new Vector2(40f,Global.ScreenSize.Y/2f),
@@ -135,7 +135,7 @@ namespace DimensionC.World
 			                      EnableStoryLevels
 			                      ,false);
 			storyLevelsButton.Visible=false;
-			storyLevelsButton.layer=60;
+			storyLevelsButton.layer=LayerConstant.HUD_LAYER;
 			
 			homeButton=new ButtonEntity(
 			                           new Vector2(40f,Global.ScreenSize.Y-40f),
@@ -143,7 +143,7 @@ namespace DimensionC.World
 			                           BackMainMenu,
 			                           false
 			                           );
-			homeButton.layer=60;
+			homeButton.layer=LayerConstant.HUD_LAYER;
 			
 			hintText = new Text(
 			                 "(X) to Choose | (()) to Delete User Level",

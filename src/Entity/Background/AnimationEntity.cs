@@ -15,7 +15,7 @@ namespace DimensionC.Entity.Background
 		
 		public AnimationEntity ()
 		{
-			layer = 55;
+			layer = LayerConstant.ANIMATE_BACKGROUND_LAYER;
 		}
 		
 		public static AnimationEntity GetRandomAnimationClass(bool isRandom = true)

@@ -29,7 +29,7 @@ namespace DimensionC.Entity.Background
 			graphics = new SpriteTile(TextureGetter.GetBackgroundTexture("backgrounds/" + TextureGetter.ResolutionName + "/bg_" + backgroundNumber + ".png"));
 			graphics.Scale = Global.ScreenSize;
 			
-			layer = 0;
+			layer = LayerConstant.BACKGROUND_LAYER;
 		}
 		
 		public override void OnExit()

@@ -20,7 +20,7 @@ namespace DimensionC.Entity.Background
 			// Stretched to the screen regardless of texture aspect ratio.
 			graphics.Scale = Global.ScreenSize;
 			
-			layer = 0;
+			layer = LayerConstant.BACKGROUND_LAYER;
 		}
 		
 		public override void OnEnter ()

@@ -39,7 +39,7 @@ namespace DimensionC.Entity.GameObject
 			XTile = xTile;
 			YTile = yTile;
 			Position = new Vector2(((float)xTile + 0.5f) * 50 + grid.ZeroShift.X, ((float)yTile + 0.5f) * 50 + grid.ZeroShift.Y);
-			layer = 20;
+			layer = LayerConstant.OBJECT_LAYER;
 		}
 		
 		public virtual void Dispose()

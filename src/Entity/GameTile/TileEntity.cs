@@ -119,7 +119,7 @@ namespace DimensionC.Entity.GameTile
 			objectsOnTile = new List< ObjectEntity>();
 			
 			// Draw layer for tiles.
-			layer = 10;
+			layer = LayerConstant.TILE_LAYER;
 		}
 
 		public override void OnExit ()

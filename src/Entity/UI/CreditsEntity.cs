@@ -90,7 +90,7 @@ namespace DimensionC.Entity.UI
                 }
             }
 
-            layer = 60;
+            layer = LayerConstant.HUD_LAYER;
 		}
 
         public override void Update(float dt)

@@ -164,7 +164,7 @@ namespace DimensionC.Entity.UI
 
 			// pick tile
 			currentIndex = 0;
-			layer = 5;
+			layer = LayerConstant.EDITOR_LAYER;
 		}
 
 		/// <summary>

@@ -87,7 +87,7 @@ namespace DimensionC.Entity.UI
 			AddChild(undoButton);
 			AddChild(pauseButton);
 			
-			layer = 60;
+			layer = LayerConstant.HUD_LAYER;
 		}
 		
 		/// <summary>

@@ -200,7 +200,7 @@ namespace DimensionC.Entity.UI
             UpdateSelectorPosition();
 
             //render everything on screen
-            layer = 60;
+            layer = LayerConstant.HUD_LAYER;
 
             moveSound = Global.menuMoveSound;
             selectionSound = Global.menuConfirmSound;

@@ -17,7 +17,7 @@ namespace DimensionC.Entity.UI
 	{
 		public MainEntity()
 		{
-            layer = 70;
+            layer = Support.LayerConstant.WINDOW_LAYER;
 		}
 	}
 }

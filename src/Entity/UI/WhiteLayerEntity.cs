@@ -17,7 +17,7 @@ namespace DimensionC.Entity.UI
 			graphics = new SpriteTile(TextureGetter.GetTexture(@"ui/WhiteLayer.png"));
 			graphics.Scale = new Vector2(Global.ScreenSize.X,Global.ScreenSize.Y);
 			Flash();
-			layer = 80;
+			layer = LayerConstant.WHITE_LAYER;
 		}
 		public void Flash()
 		{

@@ -56,7 +56,7 @@ namespace DimensionC.Entity.UI.Window
 				textChoices.Add(t);
 			}
 			
-			layer = 70;
+			layer = LayerConstant.WINDOW_LAYER;
 			
 			moveSound = Global.menuMoveSound;
 			selectionSound = Global.menuConfirmSound;

@@ -37,7 +37,7 @@ namespace DimensionC.Entity.UI.Window
 				CloseWindow
 			);
 			closeButton.graphics.Color = graphics.Color;
-			layer = 70;
+			layer = LayerConstant.WINDOW_LAYER;
 			Position = new Vector2(Global.ScreenSize.X / 2, Global.ScreenSize.Y / 2);
 			alphaTweener = new TintTo(new Vector4(1,1,1,1), 0.5f);
 		}

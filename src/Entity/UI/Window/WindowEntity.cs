@@ -31,7 +31,7 @@ namespace DimensionC.Entity.UI.Window {
 			this.lowerWindow.CenterSprite(new Vector2(0, 1));
 			this.lowerWindow.Position = new Vector2(0, 0);
 
-			this.layer = 70;
+			this.layer = LayerConstant.WINDOW_LAYER;
 			// Centres the banner vertically on the screen.
 			this.Position = new Vector2(0, (Global.ScreenSize.Y - this.graphics.Scale.Y) / 2.0f);
 			alphaTweener = new TintTo(new Vector4(1, 1, 1, 1), 0.5f);
