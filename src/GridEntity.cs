@@ -37,7 +37,7 @@ namespace DimensionC
             }
             // Centres the grid on screen with 50-pixel cells, shifted 10 down; for a 960x544
             // screen and 8x10 grid, X is (960-500)/2 = 230 and Y is (544-400)/2+10 = 82.
-            zeroShift = new Vector2((Global.ScreenSize.X - coloumns * 50) / 2f, (Global.ScreenSize.Y - rows * 50) / 2f + 10);
+            zeroShift = new Vector2((Global.ScreenSize.X - coloumns * Global.TILE_SIZE) / 2f, (Global.ScreenSize.Y - rows * Global.TILE_SIZE) / 2f + 10);
         }
 
         public void ReplaceEntities(BaseWorld world)

@@ -155,8 +155,8 @@ namespace DimensionC
 		{
 			return new Vector2
 			(
-				(tilePosition.X + 0.5f) * 50f + levelGrid.ZeroShift.X,
-				(tilePosition.Y + 0.5f) * 50f + levelGrid.ZeroShift.Y
+				(tilePosition.X + 0.5f) * Support.Global.TILE_SIZE + levelGrid.ZeroShift.X,
+				(tilePosition.Y + 0.5f) * Support.Global.TILE_SIZE + levelGrid.ZeroShift.Y
 			);
 		}
 		

@@ -11,7 +11,7 @@ namespace DimensionC
         {
             // Cells are 50 pixels wide; adding 25 puts the image at the cell centre, so cell (2,1)
             // with zero shift lands at (125,75).
-            Position = new Vector2(tutorialData.Position.X*50 + grid.ZeroShift.X + 25, tutorialData.Position.Y*50 + grid.ZeroShift.Y + 25);
+            Position = new Vector2(tutorialData.Position.X*Support.Global.TILE_SIZE + grid.ZeroShift.X + 25, tutorialData.Position.Y*Support.Global.TILE_SIZE + grid.ZeroShift.Y + 25);
 			graphics = new SpriteTile(AssetGetter.TextureGetter.GetTexture(tutorialData.ImageName));
 			graphics.Scale = graphics.TextureInfo.TextureSizef;
 			graphics.CenterSprite(tutorialData.Origin);

@@ -33,15 +33,15 @@ namespace DimensionC.Entity
 		public int NumberOfMoves { get { return numberOfMoves; } }
 		
 		public int XTile { 
-			set { Position = new Vector2(((float)value + 0.5f) * 50f + levelGrid.ZeroShift.X, Position.Y);}
+			set { Position = new Vector2(((float)value + 0.5f) * Global.TILE_SIZE + levelGrid.ZeroShift.X, Position.Y);}
 			// Truncates toward zero, so any position inside a tile maps to that tile; 149 with
 			// zero shift gives tile 2.
-			get { return (int)((Position.X - levelGrid.ZeroShift.X) / 50); }
+			get { return (int)((Position.X - levelGrid.ZeroShift.X) / Global.TILE_SIZE); }
 		}
 		
 		public int YTile {
-			set { Position = new Vector2(Position.X, ((float)value + 0.5f) * 50f + levelGrid.ZeroShift.Y); }
-			get { return (int)((Position.Y - levelGrid.ZeroShift.Y) / 50); }
+			set { Position = new Vector2(Position.X, ((float)value + 0.5f) * Global.TILE_SIZE + levelGrid.ZeroShift.Y); }
+			get { return (int)((Position.Y - levelGrid.ZeroShift.Y) / Global.TILE_SIZE); }
 		}
 				
 		//#vars
@@ -86,7 +86,7 @@ namespace DimensionC.Entity
 			lastAction = new List<UnDoData>();
 			releasedMotion = false;
 			markedPath = new List<Vector2i>();
-			Position = new Vector2(((float)xTile + 0.5f) * 50f + grid.ZeroShift.X, ((float)yTile + 0.5f) * 50f + grid.ZeroShift.Y);
+			Position = new Vector2(((float)xTile + 0.5f) * Global.TILE_SIZE + grid.ZeroShift.X, ((float)yTile + 0.5f) * Global.TILE_SIZE + grid.ZeroShift.Y);
 			
 			playerSprite = new Spritemap(TextureGetter.GetTexture("tileobjects/playerSheet.png"));
 			playerSprite.Scale = playerSprite.TextureInfo.TileSizeInPixelsf;
@@ -267,7 +267,7 @@ namespace DimensionC.Entity
 				// Touch position runs -1..1; adding 1 and scaling by half the screen gives pixels,
 				// then the grid shift is removed.
 				Vector2 touchCoordinate = Input2.Touch00.Pos.Add(new Vector2(1.0f, 1.0f)).Multiply(new Vector2(Global.ScreenSize.X / 2f, Global.ScreenSize.Y / 2f)).Subtract(levelGrid.ZeroShift);
-				Vector2i touchCoordinatePosition = new Vector2i((int)(touchCoordinate.X / 50f), (int)(touchCoordinate.Y / 50f));
+				Vector2i touchCoordinatePosition = new Vector2i((int)(touchCoordinate.X / Global.TILE_SIZE), (int)(touchCoordinate.Y / Global.TILE_SIZE));
 				
 				// Checks the raw coordinate for >= 0 because casting to int truncates values in
 				// (-50, 0) to tile 0.
@@ -481,7 +481,7 @@ namespace DimensionC.Entity
 					}
 					Vector2i position = new Vector2i(XTile - lastAction[currentAction].Direction.X, YTile - lastAction[currentAction].Direction.Y);
 					SetSpriteDirection(new Vector2i(lastAction[currentAction].Direction.X, lastAction[currentAction].Direction.Y));
-					Position = new Vector2(((float)position.X + 0.5f) * 50 + levelGrid.ZeroShift.X, ((float)position.Y + 0.5f) * 50 + levelGrid.ZeroShift.Y);
+					Position = new Vector2(((float)position.X + 0.5f) * Global.TILE_SIZE + levelGrid.ZeroShift.X, ((float)position.Y + 0.5f) * Global.TILE_SIZE + levelGrid.ZeroShift.Y);
 					// Position is already the earlier tile here, so StepOverTile applies to that
 					// tile.
 					levelGrid.StepOverTile(XTile, YTile, true);
@@ -535,7 +535,7 @@ namespace DimensionC.Entity
 					levelGrid.StepOverTile(XTile, YTile, true);
 					Vector2i position = new Vector2i(XTile + lastAction[currentAction].Direction.X, YTile + lastAction[currentAction].Direction.Y);
 					SetSpriteDirection(new Vector2i(lastAction[currentAction].Direction.X, lastAction[currentAction].Direction.Y));
-					Position = new Vector2(((float)position.X + 0.5f) * 50 + levelGrid.ZeroShift.X, ((float)position.Y + 0.5f) * 50 + levelGrid.ZeroShift.Y);
+					Position = new Vector2(((float)position.X + 0.5f) * Global.TILE_SIZE + levelGrid.ZeroShift.X, ((float)position.Y + 0.5f) * Global.TILE_SIZE + levelGrid.ZeroShift.Y);
 					if(lastAction[currentAction].UndoTile)
 					{
 						levelGrid.DoActionTile(XTile, YTile, this);
@@ -618,7 +618,7 @@ namespace DimensionC.Entity
 							numberOfMoves++;
 							// The tile being left is updated before the tween starts.
 							levelGrid.StepOverTile(XTile, YTile, true);
-							moveTweener.TargetValue = new Vector2(((float)moveToTile.X + 0.5f) * 50 + levelGrid.ZeroShift.X, ((float)moveToTile.Y + 0.5f) * 50 + levelGrid.ZeroShift.Y);
+							moveTweener.TargetValue = new Vector2(((float)moveToTile.X + 0.5f) * Global.TILE_SIZE + levelGrid.ZeroShift.X, ((float)moveToTile.Y + 0.5f) * Global.TILE_SIZE + levelGrid.ZeroShift.Y);
 							RunAction(moveTweener);
 						}
 						else

@@ -30,10 +30,10 @@ namespace DimensionC.World
             // Each grid cell is given 50 pixels. The editor HUD height plus a 100 pixel margin is
             // taken off the screen height first. For example, a 544 pixel screen with a 64 pixel
             // HUD gives floor(380/50) = 7 rows.
-            maxRows = (int)Math.Floor((Global.ScreenSize.Y - TextureGetter.GetTexture("ui/levelEditorHUD.png").TileSizeInPixelsf.Y - 100) / 50);
+            maxRows = (int)Math.Floor((Global.ScreenSize.Y - TextureGetter.GetTexture("ui/levelEditorHUD.png").TileSizeInPixelsf.Y - 100) / Global.TILE_SIZE);
             // Takes off a 200 pixel margin, so a 960 pixel screen gives floor(760/50) = 15
             // columns.
-            maxColoumns = (int)Math.Floor((Global.ScreenSize.X - 200) / 50);
+            maxColoumns = (int)Math.Floor((Global.ScreenSize.X - 200) / Global.TILE_SIZE);
             
             List<string> textEntries = new List<string>();
             textEntries.Add("NUMBER OF ROWS: " + rows);

@@ -65,15 +65,15 @@ namespace DimensionC.Entity.UI
 				{
 					SpriteTile b = new SpriteTile(TextureGetter.GetTexture(@"ui/editorBackBlock.png"));
 					b.Scale = b.TextureInfo.TextureSizef;
-					b.Position = (levelGrid.ZeroShift + new Vector2(i*50,j*50));
+					b.Position = (levelGrid.ZeroShift + new Vector2(i*Global.TILE_SIZE,j*Global.TILE_SIZE));
 					gridSprites.Add(b);
 				}
 			}
 
 			selectorSprite = new SpriteTile(TextureGetter.GetTexture(@"ui/editorselector.png"));
 			selectorSprite.Scale = selectorSprite.TextureInfo.TextureSizef;
-			selectorSprite.Position = new Vector2(position.X * 50 + levelGrid.ZeroShift.X,
-			                                      position.Y * 50 + levelGrid.ZeroShift.Y);
+			selectorSprite.Position = new Vector2(position.X * Global.TILE_SIZE + levelGrid.ZeroShift.X,
+			                                      position.Y * Global.TILE_SIZE + levelGrid.ZeroShift.Y);
 			selectorSprite.CenterSprite();
 
 			currentSelectionSprite = new SpriteTile(TextureGetter.GetTexture(@"ui/currentSelection.png"));
@@ -284,7 +284,7 @@ namespace DimensionC.Entity.UI
 				// Maps touch coordinates from -1..1 to screen pixels, then to grid-relative
 				// pixels: (-1, -1) gives (0, 0) and (1, 1) gives ScreenSize.
 				Vector2 t = ((Input2.Touch00.Pos + new Vector2(1,1)) * new Vector2(Global.ScreenSize.X/2f, Global.ScreenSize.Y/2f)) - levelGrid.ZeroShift;
-				Vector2i touchPos = new Vector2i((int)(t.X/50f),(int)(t.Y/50f));
+				Vector2i touchPos = new Vector2i((int)(t.X/Global.TILE_SIZE),(int)(t.Y/Global.TILE_SIZE));
 				// Test the sign of t rather than touchPos, because the int cast truncates toward
 				// zero: -30 px would still give cell 0.
 				if (t.X >=0 && touchPos.X < levelGrid.Dimension.X &&
@@ -396,8 +396,8 @@ namespace DimensionC.Entity.UI
 			// change cell position
 			currentSelectionSprite.Position = differentSprites[currentIndex].Position + new Vector2(25,30);
 			// +25 centres the selector in a 50 px cell.
-			selectorSprite.Position = new Vector2(position.X * 50 + levelGrid.ZeroShift.X + 25,
-			                                      position.Y * 50 + levelGrid.ZeroShift.Y + 25 - 2);
+			selectorSprite.Position = new Vector2(position.X * Global.TILE_SIZE + levelGrid.ZeroShift.X + 25,
+			                                      position.Y * Global.TILE_SIZE + levelGrid.ZeroShift.Y + 25 - 2);
 		}
 	}
 }
