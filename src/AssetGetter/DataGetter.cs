@@ -11,7 +11,7 @@ namespace DimensionC.AssetGetter
 		/// <summary>
 		/// Number of loading steps handled by IntializeByParts, which are cases 0 to 3.
 		/// </summary>
-		public const int MAX_NUMBER = 4;
+		public const int NUMBER_OF_PARTS = 4;
 		
 		private static CreditsData creditsData;
 		

@@ -19,9 +19,9 @@ namespace DimensionC.AssetGetter
 	public static class LevelGetter
 	{
 		/// <summary>
-		/// The maximum number of levels being read per iteration
+		/// The number of parts the level files are read in
 		/// </summary>
-		public const int MAX_NUMBER = 5;
+		public const int NUMBER_OF_PARTS = 5;
 
         /// <summary>
         /// An array that holds the deserialized level data.
@@ -91,7 +91,7 @@ namespace DimensionC.AssetGetter
 		{	
 			// Set the number of levels to read per iteration
 			numberOfLevels = Directory.GetFiles ("/Application/assets/levels/").Length;
-			chunkOfLevels = numberOfLevels / MAX_NUMBER;
+			chunkOfLevels = numberOfLevels / NUMBER_OF_PARTS;
 		}
 	
 		/// <summary>
@@ -104,7 +104,7 @@ namespace DimensionC.AssetGetter
 
 			// Part n reads Level(n*chunk+1) up to Level(n*chunk+chunk). With 23 files, chunk is
 			// 23/5 = 4, so parts 0 to 3 load levels 1 to 16, and the last part reads the rest.
-			int lastLevel = (number == MAX_NUMBER - 1) ? numberOfLevels : (number * chunkOfLevels) + chunkOfLevels;
+			int lastLevel = (number == NUMBER_OF_PARTS - 1) ? numberOfLevels : (number * chunkOfLevels) + chunkOfLevels;
 			for (int count = (number * chunkOfLevels); count < lastLevel; count++)
 			{
 				// Read the xml file
@@ -125,7 +125,7 @@ namespace DimensionC.AssetGetter
 
 			// The last part also reads the user levels saved in earlier runs, under the paths
 			// AddUserLevel writes them to.
-			if (number == MAX_NUMBER - 1 && Directory.Exists ("/Documents/UserLevels/"))
+			if (number == NUMBER_OF_PARTS - 1 && Directory.Exists ("/Documents/UserLevels/"))
 			{
 				string[] userLevelFiles = Directory.GetFiles ("/Documents/UserLevels/");
 				Array.Sort (userLevelFiles, StringComparer.Ordinal);

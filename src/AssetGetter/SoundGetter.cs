@@ -16,9 +16,9 @@ namespace DimensionC.AssetGetter
 	public static class SoundGetter
 	{
 		/// <summary>
-		/// The maximum number of sound sheets being read per iteration
+		/// The number of parts the sounds are read in
 		/// </summary>
-		public const int MAX_NUMBER = 4;
+		public const int NUMBER_OF_PARTS = 4;
 		
 		/// <summary>
 		/// The sound dictionary.

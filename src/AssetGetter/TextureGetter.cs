@@ -16,9 +16,9 @@ namespace DimensionC.AssetGetter
 	public static class TextureGetter
 	{
 		/// <summary>
-		/// The maximum number of texture sheets being read per iteration
+		/// The number of parts the textures are read in
 		/// </summary>
-		public const int MAX_NUMBER = 6;
+		public const int NUMBER_OF_PARTS = 6;
 		
 		/// <summary>
 		/// The texture dictionary.

@@ -12,9 +12,9 @@ namespace DimensionC.World
 	{
 		private SpriteBase loadingSprite;
 		private Text loadingLabel;
-		private int majorRotator;
-		private int minorRotator;
-		private int maxMinorRotator;
+		private int loadingStage;
+		private int loadingPart;
+		private int numberOfParts;
 		
 		public LoadingWorld() : base(true)
 		{
@@ -47,9 +47,9 @@ namespace DimensionC.World
 			AddChild(loadingSprite);
 			AddChild(loadingLabel);
 			
-			majorRotator = 0;
-			minorRotator = 0;
-			maxMinorRotator = 6;
+			loadingStage = 0;
+			loadingPart = 0;
+			numberOfParts = AssetGetter.TextureGetter.NUMBER_OF_PARTS;
 		}
 		
 		public override void OnExit ()
@@ -66,23 +66,23 @@ namespace DimensionC.World
 			// Order: textures, sounds, levels, data, then finish. Each stage's part count must
 			// match the number of parts its IntializeByParts handles, and parts are passed 0 to
 			// count-1.
-			switch(majorRotator)
+			switch(loadingStage)
 			{
 				case 0:
-					maxMinorRotator = 6;
-					AssetGetter.TextureGetter.IntializeByParts(minorRotator);
+					numberOfParts = AssetGetter.TextureGetter.NUMBER_OF_PARTS;
+					AssetGetter.TextureGetter.IntializeByParts(loadingPart);
 					break;
 				case 1:
-					maxMinorRotator = 4;
-					AssetGetter.SoundGetter.IntializeByParts(minorRotator);
+					numberOfParts = AssetGetter.SoundGetter.NUMBER_OF_PARTS;
+					AssetGetter.SoundGetter.IntializeByParts(loadingPart);
 					break;
 				case 2:
-					maxMinorRotator = 5;
-					AssetGetter.LevelGetter.IntializeByParts(minorRotator);
+					numberOfParts = AssetGetter.LevelGetter.NUMBER_OF_PARTS;
+					AssetGetter.LevelGetter.IntializeByParts(loadingPart);
 					break;
 				case 3:
-					maxMinorRotator = 4;
-					AssetGetter.DataGetter.IntializeByParts(minorRotator);
+					numberOfParts = AssetGetter.DataGetter.NUMBER_OF_PARTS;
+					AssetGetter.DataGetter.IntializeByParts(loadingPart);
 					break;
 				case 4:
 					// Runs once: after this the counters move past 4 and no case matches any more.
@@ -90,11 +90,11 @@ namespace DimensionC.World
 					break;
 			}
 			
-			minorRotator++;
-			if(minorRotator >= maxMinorRotator)
+			loadingPart++;
+			if(loadingPart >= numberOfParts)
 			{
-				minorRotator = 0;
-				majorRotator++;
+				loadingPart = 0;
+				loadingStage++;
 			}
 		}
 	}
