@@ -136,7 +136,7 @@ namespace DimensionC
 			{
 				grid[yTile][xTile].ObjectsOnTile = objects;
 			}
-			((Director.Instance.CurrentScene as BaseWorld)).AddGameEntity(grid[yTile][xTile]);
+			(Director.Instance.CurrentScene as BaseWorld).AddGameEntity(grid[yTile][xTile]);
 		}
 
         /// <summary>

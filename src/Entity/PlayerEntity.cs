@@ -33,14 +33,14 @@ namespace DimensionC.Entity
 		public int NumberOfMoves { get { return numberOfMoves; } }
 		
 		public int XTile { 
-			set { Position = new Vector2(((float)value + 0.5f) * Global.TILE_SIZE + levelGrid.ZeroShift.X, Position.Y);}
+			set { Position = new Vector2((value + 0.5f) * Global.TILE_SIZE + levelGrid.ZeroShift.X, Position.Y);}
 			// Truncates toward zero, so any position inside a tile maps to that tile; 149 with
 			// zero shift gives tile 2.
 			get { return (int)((Position.X - levelGrid.ZeroShift.X) / Global.TILE_SIZE); }
 		}
 		
 		public int YTile {
-			set { Position = new Vector2(Position.X, ((float)value + 0.5f) * Global.TILE_SIZE + levelGrid.ZeroShift.Y); }
+			set { Position = new Vector2(Position.X, (value + 0.5f) * Global.TILE_SIZE + levelGrid.ZeroShift.Y); }
 			get { return (int)((Position.Y - levelGrid.ZeroShift.Y) / Global.TILE_SIZE); }
 		}
 				
@@ -86,7 +86,7 @@ namespace DimensionC.Entity
 			lastAction = new List<UnDoData>();
 			releasedMotion = false;
 			markedPath = new List<Vector2i>();
-			Position = new Vector2(((float)xTile + 0.5f) * Global.TILE_SIZE + grid.ZeroShift.X, ((float)yTile + 0.5f) * Global.TILE_SIZE + grid.ZeroShift.Y);
+			Position = new Vector2((xTile + 0.5f) * Global.TILE_SIZE + grid.ZeroShift.X, (yTile + 0.5f) * Global.TILE_SIZE + grid.ZeroShift.Y);
 			
 			playerSprite = new Spritemap(TextureGetter.GetTexture("tileobjects/playerSheet.png"));
 			playerSprite.Scale = playerSprite.TextureInfo.TileSizeInPixelsf;
@@ -96,7 +96,6 @@ namespace DimensionC.Entity
 			string[] playerColors = Enum.GetNames(typeof(GameColor));
 			for(int i = 0; i < playerColors.Length; i++)
 			{
-				int currentIndex = i;
 				List<int> animationNumbers = new List<int>();
 				// Standing frames: 6 columns per color, and each column is read bottom row to top,
 				// so color 1 starts at column 6.
@@ -104,7 +103,7 @@ namespace DimensionC.Entity
 				{
 					for(int y = playerSprite.TextureInfo.NumTiles.Y - 1; y >= 0; y--)
 					{
-						animationNumbers.Add(currentIndex * 6 + y * playerSprite.TextureInfo.NumTiles.X + x);
+						animationNumbers.Add(i * 6 + y * playerSprite.TextureInfo.NumTiles.X + x);
 					}
 				}
 				playerSprite.AddAnimation(playerColors[i] + STANDING, animationNumbers.ToArray(), 60f, true);
@@ -116,7 +115,7 @@ namespace DimensionC.Entity
 				{
 					for(int y = playerSprite.TextureInfo.NumTiles.Y - 1; y >= 0; y--)
 					{
-						animationNumbers.Add(currentIndex * 5 + y * playerSprite.TextureInfo.NumTiles.X + x + 12);
+						animationNumbers.Add(i * 5 + y * playerSprite.TextureInfo.NumTiles.X + x + 12);
 					}
 				}
 				// Moving animation does not loop, unlike the standing one.
@@ -129,7 +128,7 @@ namespace DimensionC.Entity
 			// Each step tweens linearly over 0.3125 seconds; the same MoveTo is reused with a new
 			// target per move.
 			moveTweener = new MoveTo(new Vector2(Position.X, Position.Y), 0.3125f);
-			moveTweener.Tween = (t) => { return Math.Linear((float)t); };
+			moveTweener.Tween = (t) => { return Math.Linear(t); };
 			Keys = new Dictionary<LockColor, int>();
 			var values = Enum.GetValues(typeof(LockColor));
 			foreach(LockColor v in values)
@@ -218,10 +217,10 @@ namespace DimensionC.Entity
 		/// </summary>
 		private void SetIntialPlayerSpriteDirection(Vector2i position, Vector2i mapSize)
 		{
-			float left = (float)(position.X) / (float)(mapSize.X);
-			float right = (float)(mapSize.X - position.X) / (float)(mapSize.X);
-			float down = (float)(mapSize.Y - position.Y) / (float)(mapSize.Y);
-			float up = (float)(position.Y) / (float)(mapSize.Y);
+			float left = (float)position.X / mapSize.X;
+			float right = (float)(mapSize.X - position.X) / mapSize.X;
+			float down = (float)(mapSize.Y - position.Y) / mapSize.Y;
+			float up = (float)position.Y / mapSize.Y;
 			
 			Vector2i difference = new Vector2i();
 			//Distance of maze is greater in y
@@ -481,7 +480,7 @@ namespace DimensionC.Entity
 					}
 					Vector2i position = new Vector2i(XTile - lastAction[currentAction].Direction.X, YTile - lastAction[currentAction].Direction.Y);
 					SetSpriteDirection(new Vector2i(lastAction[currentAction].Direction.X, lastAction[currentAction].Direction.Y));
-					Position = new Vector2(((float)position.X + 0.5f) * Global.TILE_SIZE + levelGrid.ZeroShift.X, ((float)position.Y + 0.5f) * Global.TILE_SIZE + levelGrid.ZeroShift.Y);
+					Position = new Vector2((position.X + 0.5f) * Global.TILE_SIZE + levelGrid.ZeroShift.X, (position.Y + 0.5f) * Global.TILE_SIZE + levelGrid.ZeroShift.Y);
 					// Position is already the earlier tile here, so StepOverTile applies to that
 					// tile.
 					levelGrid.StepOverTile(XTile, YTile, true);
@@ -535,7 +534,7 @@ namespace DimensionC.Entity
 					levelGrid.StepOverTile(XTile, YTile, true);
 					Vector2i position = new Vector2i(XTile + lastAction[currentAction].Direction.X, YTile + lastAction[currentAction].Direction.Y);
 					SetSpriteDirection(new Vector2i(lastAction[currentAction].Direction.X, lastAction[currentAction].Direction.Y));
-					Position = new Vector2(((float)position.X + 0.5f) * Global.TILE_SIZE + levelGrid.ZeroShift.X, ((float)position.Y + 0.5f) * Global.TILE_SIZE + levelGrid.ZeroShift.Y);
+					Position = new Vector2((position.X + 0.5f) * Global.TILE_SIZE + levelGrid.ZeroShift.X, (position.Y + 0.5f) * Global.TILE_SIZE + levelGrid.ZeroShift.Y);
 					if(lastAction[currentAction].UndoTile)
 					{
 						levelGrid.DoActionTile(XTile, YTile, this);
@@ -556,16 +555,16 @@ namespace DimensionC.Entity
 		{
 			if(difference.X > 0)
 			{
-				playerSprite.Angle = (float)(Math.Pi / 2);
+				playerSprite.Angle = Math.Pi / 2;
 			}
 			else if(difference.X < 0)
 			{
-				playerSprite.Angle = -(float)(Math.Pi / 2);
+				playerSprite.Angle = -Math.Pi / 2;
 			}
 			// Vertical direction overrides horizontal when both are non-zero.
 			if(difference.Y > 0)
 			{
-				playerSprite.Angle = (float)Math.Pi;
+				playerSprite.Angle = Math.Pi;
 			}
 			else if(difference.Y < 0)
 			{
@@ -618,7 +617,7 @@ namespace DimensionC.Entity
 							numberOfMoves++;
 							// The tile being left is updated before the tween starts.
 							levelGrid.StepOverTile(XTile, YTile, true);
-							moveTweener.TargetValue = new Vector2(((float)moveToTile.X + 0.5f) * Global.TILE_SIZE + levelGrid.ZeroShift.X, ((float)moveToTile.Y + 0.5f) * Global.TILE_SIZE + levelGrid.ZeroShift.Y);
+							moveTweener.TargetValue = new Vector2((moveToTile.X + 0.5f) * Global.TILE_SIZE + levelGrid.ZeroShift.X, (moveToTile.Y + 0.5f) * Global.TILE_SIZE + levelGrid.ZeroShift.Y);
 							RunAction(moveTweener);
 						}
 						else

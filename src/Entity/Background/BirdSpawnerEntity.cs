@@ -38,7 +38,7 @@ namespace DimensionC.Entity.Background
 		
 		private void GenerateBird()
 		{
-			((Director.Instance.CurrentScene as World.BaseWorld)).AddGameEntity(new BirdAnimationEntity());
+			(Director.Instance.CurrentScene as World.BaseWorld).AddGameEntity(new BirdAnimationEntity());
 			// Each alarm is one-shot; rescheduling here keeps the chain going.
 			RandomIntialize();//restart
 		}

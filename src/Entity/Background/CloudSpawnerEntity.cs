@@ -39,7 +39,7 @@ namespace DimensionC.Entity.Background
 				CloudAnimationEntity cae = new CloudAnimationEntity(direction);
 				// Overrides the off-screen start position set by the constructor.
 				cae.Position = new Vector2(Global.GetRandom() * Global.ScreenSize.X, Global.GetRandom() * Global.ScreenSize.Y);
-				((Director.Instance.CurrentScene as World.BaseWorld)).AddGameEntity(cae);
+				(Director.Instance.CurrentScene as World.BaseWorld).AddGameEntity(cae);
 			}
 		}
 		
@@ -51,7 +51,7 @@ namespace DimensionC.Entity.Background
 		
 		private void GenerateCloud()
 		{
-			((Director.Instance.CurrentScene as World.BaseWorld)).AddGameEntity(new CloudAnimationEntity(direction));
+			(Director.Instance.CurrentScene as World.BaseWorld).AddGameEntity(new CloudAnimationEntity(direction));
 			RandomIntialize();//restart
 		}
 	}

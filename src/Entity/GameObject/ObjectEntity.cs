@@ -38,7 +38,7 @@ namespace DimensionC.Entity.GameObject
 		{
 			XTile = xTile;
 			YTile = yTile;
-			Position = new Vector2(((float)xTile + 0.5f) * Global.TILE_SIZE + grid.ZeroShift.X, ((float)yTile + 0.5f) * Global.TILE_SIZE + grid.ZeroShift.Y);
+			Position = new Vector2((xTile + 0.5f) * Global.TILE_SIZE + grid.ZeroShift.X, (yTile + 0.5f) * Global.TILE_SIZE + grid.ZeroShift.Y);
 			layer = LayerConstant.OBJECT_LAYER;
 		}
 		

@@ -17,7 +17,7 @@ namespace DimensionC.Entity.GameTile
 			TextureInfo tile = TextureGetter.GetTexture ("tileObjects/tiles.png");
 			// Picks a random row from the first column of the tile sheet, so each white tile gets
 			// one of the sheet's rows as its look.
-			SpriteTile sprite = new SpriteTile(tile, new Vector2i(0, (int)Global.GetRandom (tile.NumTiles.Y)));
+			SpriteTile sprite = new SpriteTile(tile, new Vector2i(0, Global.GetRandom (tile.NumTiles.Y)));
 			sprite.Scale = sprite.TextureInfo.TileSizeInPixelsf;
 			graphics = sprite;
 			glowSprite = new GlowSprite(TextureGetter.GetTexture ("tileObjects/ToggleGlow.png"));

@@ -115,20 +115,15 @@ namespace DimensionC.Entity.UI
 			// fill the dictionary
 			int counter = 0;
 
-			Array array1 = null;
-			array1 = Enum.GetValues(typeof(TileType));
 			tileDic = new Dictionary<int, TileType>();
-			foreach (object i in array1)
+			foreach (TileType t in Enum.GetValues(typeof(TileType)))
 			{
-				TileType t = (TileType) i;
 				tileDic.Add(counter, t);
 				counter++;
 			}
-			array1 = Enum.GetValues(typeof(ObjectType));
 			objectDic = new Dictionary<int, ObjectType>();
-			foreach (object i in array1)
+			foreach (ObjectType t in Enum.GetValues(typeof(ObjectType)))
 			{
-				ObjectType t = (ObjectType) i;
 				objectDic.Add(counter, t);
 				counter++;
 			}

@@ -210,7 +210,7 @@ namespace DimensionC.Entity.UI.Window
 			{
 				s.PlayAnimation(NORMAL, false);
 				// Keeps each choice's alpha in step with the window background during fades.
-				s.Color = new Vector4(s.Color.R, s.Color.G, s.Color.B, graphics.Color.A/1.0f);
+				s.Color = new Vector4(s.Color.R, s.Color.G, s.Color.B, graphics.Color.A);
 			}
 			spritemapChoices[currentIndex].PlayAnimation(OVER, false);
 		}
@@ -237,18 +237,18 @@ namespace DimensionC.Entity.UI.Window
 			// The base window's close button is hidden each frame because this window is left only
 			// through its choices.
 			closeButton.Visible = false;
-			levelText.Color = new Vector4(UNCHOSEN_COLOR.R, UNCHOSEN_COLOR.G, UNCHOSEN_COLOR.B, graphics.Color.A/1.0f);
-			movesText.Color = new Vector4(UNCHOSEN_COLOR.R, UNCHOSEN_COLOR.G, UNCHOSEN_COLOR.B, graphics.Color.A/1.0f);
-			newScoreSprite.Color = new Vector4(newScoreSprite.Color.R, newScoreSprite.Color.G, newScoreSprite.Color.B, graphics.Color.A/1.0f);
+			levelText.Color = new Vector4(UNCHOSEN_COLOR.R, UNCHOSEN_COLOR.G, UNCHOSEN_COLOR.B, graphics.Color.A);
+			movesText.Color = new Vector4(UNCHOSEN_COLOR.R, UNCHOSEN_COLOR.G, UNCHOSEN_COLOR.B, graphics.Color.A);
+			newScoreSprite.Color = new Vector4(newScoreSprite.Color.R, newScoreSprite.Color.G, newScoreSprite.Color.B, graphics.Color.A);
 			foreach(Spritemap s in spritemapChoices)
 			{
 				s.Update(dt);
-				s.Color = new Vector4(s.Color.R, s.Color.G, s.Color.B, graphics.Color.A/1.0f);
+				s.Color = new Vector4(s.Color.R, s.Color.G, s.Color.B, graphics.Color.A);
 			}
 			foreach(Spritemap s in stars)
 			{
 				s.Update(dt);
-				s.Color = new Vector4(s.Color.R, s.Color.G, s.Color.B, graphics.Color.A/1.0f);
+				s.Color = new Vector4(s.Color.R, s.Color.G, s.Color.B, graphics.Color.A);
 			}
 			if(IsVisible)
 			{
@@ -265,7 +265,7 @@ namespace DimensionC.Entity.UI.Window
 
 					for (int i = 0; i < spritemapChoices.Count; i++) {
 						Vector2 ul = spritemapChoices[i].Position;
-						Vector2 lr = spritemapChoices[i].Position + new Vector2(spritemapChoices[i].Scale.X, spritemapChoices[i].Scale.Y);
+						Vector2 lr = spritemapChoices[i].Position + spritemapChoices[i].Scale;
 						Bounds2 bounds = new Bounds2(ul, lr);
 						// Holding a touch only moves the highlight; the option is confirmed on
 						// release.
@@ -289,7 +289,7 @@ namespace DimensionC.Entity.UI.Window
 					Vector2 pos = p - Position;
 					for (int i = 0; i < spritemapChoices.Count; i++) {
 						Vector2 ul = spritemapChoices[i].Position;
-						Vector2 lr = spritemapChoices[i].Position + new Vector2(spritemapChoices[i].Scale.X, spritemapChoices[i].Scale.Y);
+						Vector2 lr = spritemapChoices[i].Position + spritemapChoices[i].Scale;
 						Bounds2 bounds = new Bounds2(ul, lr);
 						if (bounds.IsInside(pos)){
 							if (currentIndex != i)

@@ -129,13 +129,13 @@ namespace DimensionC.Entity.UI.Window
 		void UpdateList ()
 		{
 			foreach (Text t in textChoices) {
-				t.Color = new Vector4 (UNCHOSEN_COLOR.R, UNCHOSEN_COLOR.G, UNCHOSEN_COLOR.B, graphics.Color.A / 1);
+				t.Color = new Vector4 (UNCHOSEN_COLOR.R, UNCHOSEN_COLOR.G, UNCHOSEN_COLOR.B, graphics.Color.A);
 			}
 			foreach (Spritemap icon in spritemapChoices) {
 				icon.PlayAnimation (NORMAL, false);
-				icon.Color = new Vector4 (icon.Color.R, icon.Color.G, icon.Color.B, graphics.Color.A / 1);
+				icon.Color = new Vector4 (icon.Color.R, icon.Color.G, icon.Color.B, graphics.Color.A);
 			}
-			textChoices [currentIndex].Color = new Vector4 (CHOSEN_COLOR.R, CHOSEN_COLOR.G, CHOSEN_COLOR.B, graphics.Color.A / 1);
+			textChoices [currentIndex].Color = new Vector4 (CHOSEN_COLOR.R, CHOSEN_COLOR.G, CHOSEN_COLOR.B, graphics.Color.A);
 			spritemapChoices [currentIndex].PlayAnimation (OVER, false);
 		}
 
@@ -171,14 +171,14 @@ namespace DimensionC.Entity.UI.Window
 		{
 			base.Update (dt);
 			foreach (Text t in textChoices) {
-				t.Color = new Vector4 (t.Color.R, t.Color.G, t.Color.B, graphics.Color.A / 1);
+				t.Color = new Vector4 (t.Color.R, t.Color.G, t.Color.B, graphics.Color.A);
 			}
 			foreach (Spritemap icon in spritemapChoices) {
 				icon.Update(dt);
-				icon.Color = new Vector4 (icon.Color.R, icon.Color.G, icon.Color.B, graphics.Color.A / 1);
+				icon.Color = new Vector4 (icon.Color.R, icon.Color.G, icon.Color.B, graphics.Color.A);
 			}
-			hintText.Color = new Vector4 (UNCHOSEN_COLOR.R, UNCHOSEN_COLOR.G, UNCHOSEN_COLOR.B, graphics.Color.A / 1);
-			windowNameText.Color = new Vector4 (UNCHOSEN_COLOR.R, UNCHOSEN_COLOR.G, UNCHOSEN_COLOR.B, graphics.Color.A / 1);
+			hintText.Color = new Vector4 (UNCHOSEN_COLOR.R, UNCHOSEN_COLOR.G, UNCHOSEN_COLOR.B, graphics.Color.A);
+			windowNameText.Color = new Vector4 (UNCHOSEN_COLOR.R, UNCHOSEN_COLOR.G, UNCHOSEN_COLOR.B, graphics.Color.A);
 			// Touch takes priority, and only one input source is handled per frame.
 			if (IsVisible) {
 				// Detects pressing and releasing of touch

@@ -41,7 +41,6 @@ namespace DimensionC.Entity.UI.Window
 			currentIndex = 0;
 			textChoices = new List<Text>();
 			Text t;
-			float maxWidth = 0;
 			for (int i = 0; i < choices.Count; i++)
 			{
 				t = new Text(choices[i], FontGetter.GetFont(FontSize.Medium));
@@ -49,10 +48,6 @@ namespace DimensionC.Entity.UI.Window
 				// Integer division centres the column on Position: with 3 choices and line height
 				// h, rows sit at y = h, 0, -h.
 				t.Position = new Vector2((Global.ScreenSize.X / 2), (choices.Count / 2 - i) * (FontGetter.GetFontSize(FontSize.Medium) + 10));
-				if(t.Width > maxWidth)
-				{
-					maxWidth = t.Width;
-				}
 				textChoices.Add(t);
 			}
 			

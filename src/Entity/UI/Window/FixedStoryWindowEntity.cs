@@ -97,11 +97,11 @@ namespace DimensionC.Entity.UI.Window
 			foreach (Text t in sentences) {
 				// Text alpha follows the window graphic's alpha so the lines fade together with
 				// it.
-				t.Color = new Vector4 (t.Color.R, t.Color.G, t.Color.B, graphics.Color.A / 1);
+				t.Color = new Vector4 (t.Color.R, t.Color.G, t.Color.B, graphics.Color.A);
 			}
 
-			hintText.Color = new Vector4 (hintText.Color.R, hintText.Color.G, hintText.Color.B, graphics.Color.A / 1);
-			windowNameText.Color = new Vector4 (1, 1, 1, graphics.Color.A / 1);
+			hintText.Color = new Vector4 (hintText.Color.R, hintText.Color.G, hintText.Color.B, graphics.Color.A);
+			windowNameText.Color = new Vector4 (1, 1, 1, graphics.Color.A);
 		}
 
 		/// <summary>
@@ -114,7 +114,6 @@ namespace DimensionC.Entity.UI.Window
 			RemoveAllChildren (true);
 			AddChild (graphics);
 
-			string name = windowNameText.LabelText;
 			List<string> temp = new List<string> ();
 			string[] sentence = inputText.Split ('\n');
 			foreach (string textChoice in sentence) {
@@ -157,11 +156,11 @@ namespace DimensionC.Entity.UI.Window
 		{
 			base.Update (dt);
 			foreach (Text t in sentences) {
-				t.Color = new Vector4 (t.Color.R, t.Color.G, t.Color.B, graphics.Color.A / 1);
+				t.Color = new Vector4 (t.Color.R, t.Color.G, t.Color.B, graphics.Color.A);
 			}
 
-			hintText.Color = new Vector4 (hintText.Color.R, hintText.Color.G, hintText.Color.B, graphics.Color.A / 1);
-			windowNameText.Color = new Vector4 (1, 1, 1, graphics.Color.A / 1);
+			hintText.Color = new Vector4 (hintText.Color.R, hintText.Color.G, hintText.Color.B, graphics.Color.A);
+			windowNameText.Color = new Vector4 (1, 1, 1, graphics.Color.A);
 		}
 	}
 }

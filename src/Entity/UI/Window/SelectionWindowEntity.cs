@@ -76,9 +76,9 @@ namespace DimensionC.Entity.UI.Window {
 		private void UpdateList() {
 			foreach (Text entity in textChoices) {
 				// Text alpha follows the banner so the choices fade with the window.
-				entity.Color = new Vector4(UNCHOSEN_COLOR.R, UNCHOSEN_COLOR.G, UNCHOSEN_COLOR.B, this.graphics.Color.A / 1.0f);
+				entity.Color = new Vector4(UNCHOSEN_COLOR.R, UNCHOSEN_COLOR.G, UNCHOSEN_COLOR.B, this.graphics.Color.A);
 			}
-			textChoices[currentIndex].Color = new Vector4(CHOSEN_COLOR.R, CHOSEN_COLOR.G, CHOSEN_COLOR.B, this.graphics.Color.A / 1.0f);
+			textChoices[currentIndex].Color = new Vector4(CHOSEN_COLOR.R, CHOSEN_COLOR.G, CHOSEN_COLOR.B, this.graphics.Color.A);
 		}
 
 		public override void ShowWindow() {
@@ -101,10 +101,10 @@ namespace DimensionC.Entity.UI.Window {
 		public override void Update(float dt) {
 			base.Update(dt);
 			foreach (Text t in textChoices) {
-				t.Color = new Vector4(t.Color.R, t.Color.G, t.Color.B, this.graphics.Color.A / 1.0f);
+				t.Color = new Vector4(t.Color.R, t.Color.G, t.Color.B, this.graphics.Color.A);
 			}
-			hintText.Color = new Vector4(1, 1, 1, this.graphics.Color.A / 1.0f);
-			windowNameText.Color = new Vector4(1, 1, 1, this.graphics.Color.A / 1.0f);
+			hintText.Color = new Vector4(1, 1, 1, this.graphics.Color.A);
+			windowNameText.Color = new Vector4(1, 1, 1, this.graphics.Color.A);
 			
 			// Touch is checked first. A release on a choice both selects and activates it in the
 			// same frame.

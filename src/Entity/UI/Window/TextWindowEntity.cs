@@ -69,7 +69,7 @@ namespace DimensionC.Entity.UI.Window
 
             // Height grows 20 per line plus 64 for title and hint, e.g. 3 lines give 3 * 20 + 64 =
             // 124.
-            graphics.Scale = new Vector2(graphics.Scale.X, (float)(sentences2.Count * SEPARATION_HEIGHT + 64));
+            graphics.Scale = new Vector2(graphics.Scale.X, sentences2.Count * SEPARATION_HEIGHT + 64);
 
             // Centres the window vertically, then shifts it up 32.
             Position = new Vector2(0, (Global.ScreenSize.Y - graphics.Scale.Y) / 2 + 32);
@@ -119,10 +119,10 @@ namespace DimensionC.Entity.UI.Window
             foreach(Text sentence in sentences)
             {
                 // Text alpha follows the window background so text fades with it.
-                sentence.Color = new Vector4(sentence.Color.R, sentence.Color.G, sentence.Color.B, (float)graphics.Color.A / 1.0f);
+                sentence.Color = new Vector4(sentence.Color.R, sentence.Color.G, sentence.Color.B, graphics.Color.A);
             }
-            hintText.Color = new Vector4(1.0f, 1.0f, 1.0f, graphics.Color.A / 1.0f);
-            windowNameText.Color = new Vector4(1.0f, 1.0f, 1.0f, graphics.Color.A / 1.0f);
+            hintText.Color = new Vector4(1.0f, 1.0f, 1.0f, graphics.Color.A);
+            windowNameText.Color = new Vector4(1.0f, 1.0f, 1.0f, graphics.Color.A);
         }
 
         public void ChangeText(string inputText)
@@ -130,9 +130,6 @@ namespace DimensionC.Entity.UI.Window
             // Clears every child, including the window's own frame parts, which are added back at
             // the end of this method.
             RemoveAllChildren(true);
-
-            // The title is read back from the old label, so only the body text changes.
-            string windowName = windowNameText.LabelText;
 
             List<string> sentences2 = new List<string>();
             foreach(string sentence in inputText.Split('\n'))
@@ -159,7 +156,7 @@ namespace DimensionC.Entity.UI.Window
                 }
             }
 
-            graphics.Scale = new Vector2(graphics.Scale.X, (float)(sentences2.Count * SEPARATION_HEIGHT + 64));
+            graphics.Scale = new Vector2(graphics.Scale.X, sentences2.Count * SEPARATION_HEIGHT + 64);
 
             Position = new Vector2(0, (Global.ScreenSize.Y - graphics.Scale.Y) / 2 + 32);
 
@@ -197,10 +194,10 @@ namespace DimensionC.Entity.UI.Window
             // Runs every frame so the text keeps matching the window's fade.
             foreach(Text sentence in sentences)
             {
-                sentence.Color = new Vector4(sentence.Color.R, sentence.Color.G, sentence.Color.B, (float)graphics.Color.A / 1.0f);
+                sentence.Color = new Vector4(sentence.Color.R, sentence.Color.G, sentence.Color.B, graphics.Color.A);
             }
-            hintText.Color = new Vector4(1.0f, 1.0f, 1.0f, graphics.Color.A / 1.0f);
-            windowNameText.Color = new Vector4(1.0f, 1.0f, 1.0f, graphics.Color.A / 1.0f);
+            hintText.Color = new Vector4(1.0f, 1.0f, 1.0f, graphics.Color.A);
+            windowNameText.Color = new Vector4(1.0f, 1.0f, 1.0f, graphics.Color.A);
         }
     }
 }
