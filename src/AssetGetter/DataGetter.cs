@@ -33,34 +33,34 @@ namespace DimensionC.AssetGetter
 			switch (number) {
 			case 0:
 				Console.WriteLine ("Loading Credits Info...");
-				FileStream s = File.OpenRead ("/Application/assets/data/CreditsData.xml");
-				XmlSerializer x = new XmlSerializer (typeof(CreditsData));
-				creditsData = x.Deserialize (s) as CreditsData;
-				s.Close ();
+				FileStream creditsFile = File.OpenRead ("/Application/assets/data/CreditsData.xml");
+				XmlSerializer creditsReader = new XmlSerializer (typeof(CreditsData));
+				creditsData = creditsReader.Deserialize (creditsFile) as CreditsData;
+				creditsFile.Close ();
 				break;
 			case 1:
 				Console.WriteLine ("Loading Story Info...");
-				FileStream fs = File.OpenRead ("/Application/assets/data/StoryData.xml");
-				XmlSerializer xs = new XmlSerializer (typeof(StoryData));
-				storyData = xs.Deserialize (fs) as StoryData;
-				fs.Close ();
+				FileStream storyFile = File.OpenRead ("/Application/assets/data/StoryData.xml");
+				XmlSerializer storyReader = new XmlSerializer (typeof(StoryData));
+				storyData = storyReader.Deserialize (storyFile) as StoryData;
+				storyFile.Close ();
 
 				// Runs after deserialization so the story text is post-processed before use.
 				storyData.UpdateNewLine ();
 				break;
 			case 2:
 				Console.WriteLine ("Loading Stars Info...");
-				FileStream fs2 = File.OpenRead ("/Application/assets/data/StarsData.xml");
-				XmlSerializer xs2 = new XmlSerializer (typeof(StarsData));
-				starsData = xs2.Deserialize (fs2) as StarsData;
-				fs2.Close ();
+				FileStream starsFile = File.OpenRead ("/Application/assets/data/StarsData.xml");
+				XmlSerializer starsReader = new XmlSerializer (typeof(StarsData));
+				starsData = starsReader.Deserialize (starsFile) as StarsData;
+				starsFile.Close ();
 				break;
 			case 3:
 				Console.WriteLine ("Loading Tutorial Info...");
-				FileStream fs3 = File.OpenRead ("/Application/assets/data/TutorialData.xml");
-				XmlSerializer xs3 = new XmlSerializer (typeof(LevelsTutorial));
-				tutorialData = xs3.Deserialize (fs3) as LevelsTutorial;
-				fs3.Close ();
+				FileStream tutorialFile = File.OpenRead ("/Application/assets/data/TutorialData.xml");
+				XmlSerializer tutorialReader = new XmlSerializer (typeof(LevelsTutorial));
+				tutorialData = tutorialReader.Deserialize (tutorialFile) as LevelsTutorial;
+				tutorialFile.Close ();
 				break;
 			}
 		}

@@ -240,20 +240,20 @@ namespace DimensionC.AssetGetter
 				// Read the game tile sheets
 				Texture2D tilesSheet = new Texture2D ("/Application/assets/graphics/tileObjects/Tiles.png", false);
 				// Tiles are 50 pixels square; a 500 by 250 sheet gives 10 by 5 tiles.
-				TextureInfo tilesSheetSheet = new TextureInfo (tilesSheet, new Vector2i (tilesSheet.Width / 50, tilesSheet.Height / 50));
+				TextureInfo tilesTileSheet = new TextureInfo (tilesSheet, new Vector2i (tilesSheet.Width / 50, tilesSheet.Height / 50));
 				
-				textureDictionary.Add ("tileobjects/tiles.png", tilesSheetSheet);
+				textureDictionary.Add ("tileobjects/tiles.png", tilesTileSheet);
 				
 				Texture2D toggleEffectSheet = new Texture2D ("/Application/assets/graphics/tileObjects/ToggleGlow.png", false);
-				TextureInfo toggleEffectSheetSheet = new TextureInfo (toggleEffectSheet, new Vector2i (toggleEffectSheet.Width / 50, toggleEffectSheet.Height / 50));
+				TextureInfo toggleEffectTileSheet = new TextureInfo (toggleEffectSheet, new Vector2i (toggleEffectSheet.Width / 50, toggleEffectSheet.Height / 50));
 				
-				textureDictionary.Add ("tileobjects/toggleglow.png", toggleEffectSheetSheet);
+				textureDictionary.Add ("tileobjects/toggleglow.png", toggleEffectTileSheet);
 				
 				Texture2D playerSheet = new Texture2D ("/Application/assets/graphics/tileObjects/playerSheet.png", false);
 				// The player sheet has a fixed grid of 22 by 10, whatever the image size.
-				TextureInfo playerSheetSheet = new TextureInfo (playerSheet, new Vector2i (22, 10));
+				TextureInfo playerTileSheet = new TextureInfo (playerSheet, new Vector2i (22, 10));
 				
-				textureDictionary.Add ("tileobjects/playersheet.png", playerSheetSheet);
+				textureDictionary.Add ("tileobjects/playersheet.png", playerTileSheet);
 				break;
 			}
 		}

@@ -23,20 +23,20 @@ namespace DimensionC.Entity
 		{
             Position = new Vector2(xIn, yIn);
 
-            SpriteTile temp = new SpriteTile();
+            SpriteTile sprite = new SpriteTile();
 
             // Copies only texture, angle and scale from the source sprite, so tweening this one
             // leaves the source untouched.
-            temp.TextureInfo = image.TextureInfo;
-            temp.Angle = image.Angle;
-            temp.Scale = image.Scale;
-            temp.CenterSprite();
+            sprite.TextureInfo = image.TextureInfo;
+            sprite.Angle = image.Angle;
+            sprite.Scale = image.Scale;
+            sprite.CenterSprite();
 
-            scaleTween = new ScaleTo(new Vector2(4 * temp.Scale.X, 4 * temp.Scale.Y), 1);
+            scaleTween = new ScaleTo(new Vector2(4 * sprite.Scale.X, 4 * sprite.Scale.Y), 1);
 
             alphaTween = new TintTo(new Vector4(1.0f, 1.0f, 1.0f, 0.0f), 1);
 
-            graphics = temp;
+            graphics = sprite;
 
             layer = Support.LayerConstant.PARTICLE_LAYER;
 		}

@@ -56,14 +56,14 @@ namespace DimensionC.World
 			// UnlockedStoryLevel.
 			for(int i=0;i<Global.UnlockedStoryLevel;i++)
 			{
-				int st=Global.GetStars(i,Global.StoryMoves[i]);
+				int stars=Global.GetStars(i,Global.StoryMoves[i]);
 				// A level with no recorded moves (zero or less) counts as unsolved and shows no
 				// stars, whatever GetStars returns.
 				if(Global.StoryMoves[i]<=0)
 				{
-					st=0;
+					stars=0;
 				}
-				storyLockedStars.Add(st);
+				storyLockedStars.Add(stars);
 			}
 			// Zero stars for every user level: user levels get no star display.
 			List<int> userLockedStars = new List<int>(new int[LevelGetter.GetUserLevelsNumber()]);

@@ -100,12 +100,12 @@ namespace DimensionC.World
 			}
 			
 			
-			TutorialData tudata = DataGetter.GetLevelTutorial(Global.CurrentStoryLevel);
+			TutorialData tutorialData = DataGetter.GetLevelTutorial(Global.CurrentStoryLevel);
 			
 			tutorialImage=null;
-			if(tudata!=null)
+			if(tutorialData!=null)
 			{
-				tutorialImage=new TutorialImage(tudata,gameGrid);
+				tutorialImage=new TutorialImage(tutorialData,gameGrid);
 			}
 			
 			pauseSound=Global.menuConfirmSound;

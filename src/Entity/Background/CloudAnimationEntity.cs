@@ -22,8 +22,8 @@ namespace DimensionC.Entity.Background
 			// Per-frame speed between 0.75 and 1.25 pixels, signed by direction.
 			speed = direction * (0.75f + 0.5f * Global.GetRandom());
 			
-			int cn = Global.GetRandom(3);
-			graphics = new SpriteTile(AssetGetter.TextureGetter.GetTexture("animateBackgrounds/ani_clouds" + cn + ".png"));
+			int cloudNumber = Global.GetRandom(3);
+			graphics = new SpriteTile(AssetGetter.TextureGetter.GetTexture("animateBackgrounds/ani_clouds" + cloudNumber + ".png"));
 			graphics.Scale = graphics.TextureInfo.TextureSizef;
 			graphics.CenterSprite();
 			

@@ -19,8 +19,8 @@ namespace DimensionC.Entity.Background
 		private RotateTo			upRotation;
 		private RotateTo			downRotation;
 		
-		private SpriteTile			upTree;
-		private SpriteTile			downTree;
+		private SpriteTile			upReed;
+		private SpriteTile			downReed;
 		
 		private int				direction;
 		
@@ -36,20 +36,20 @@ namespace DimensionC.Entity.Background
 			rotationTime = 4;
 			
 			// GetRandom(1) is passed here, unlike the 2 used for branches.
-			int beachNumber = Global.GetRandom(1);
+			int imageNumber = Global.GetRandom(1);
 			
-			upTree = new SpriteTile(AssetGetter.TextureGetter.GetTexture("animateBackgrounds/ani_reed_up" + beachNumber + ".png"));
-			upTree.Scale = upTree.TextureInfo.TextureSizef;
-			upTree.CenterSprite(new Vector2(0.5f,0.6f));
+			upReed = new SpriteTile(AssetGetter.TextureGetter.GetTexture("animateBackgrounds/ani_reed_up" + imageNumber + ".png"));
+			upReed.Scale = upReed.TextureInfo.TextureSizef;
+			upReed.CenterSprite(new Vector2(0.5f,0.6f));
 			// Kept 50 pixels away from each side: x from 50 to ScreenSize.X-50.
-			upTree.Position = new Vector2(Global.GetRandom() * (Global.ScreenSize.X-100) + 50, Global.ScreenSize.Y/2);
+			upReed.Position = new Vector2(Global.GetRandom() * (Global.ScreenSize.X-100) + 50, Global.ScreenSize.Y/2);
 			
-			beachNumber = Global.GetRandom(1);
+			imageNumber = Global.GetRandom(1);
 			
-			downTree = new SpriteTile(AssetGetter.TextureGetter.GetTexture("animateBackgrounds/ani_reed_down" + beachNumber + ".png"));
-			downTree.Scale = downTree.TextureInfo.TextureSizef;
-			downTree.CenterSprite(new Vector2(0.5f,0.4f));
-			downTree.Position = new Vector2(Global.GetRandom() * (Global.ScreenSize.X-100) + 50, -Global.ScreenSize.Y/2);
+			downReed = new SpriteTile(AssetGetter.TextureGetter.GetTexture("animateBackgrounds/ani_reed_down" + imageNumber + ".png"));
+			downReed.Scale = downReed.TextureInfo.TextureSizef;
+			downReed.CenterSprite(new Vector2(0.5f,0.4f));
+			downReed.Position = new Vector2(Global.GetRandom() * (Global.ScreenSize.X-100) + 50, -Global.ScreenSize.Y/2);
 			
 			direction = 2 * Global.GetRandom(2) - 1;
 			
@@ -65,23 +65,23 @@ namespace DimensionC.Entity.Background
 			upRotation = new RotateTo(new Vector2((float) Math.Cos(angle),(float) Math.Sin(angle)), time);
 			upRotation.Tween = t => Sce.PlayStation.HighLevel.GameEngine2D.Base.Math.Linear (t);
 			
-			upTree.RunAction(upRotation);
-			downTree.RunAction(downRotation);
+			upReed.RunAction(upRotation);
+			downReed.RunAction(downRotation);
 		}
 		
 		public override void OnEnter ()
 		{
 			base.OnEnter ();
 			
-			AddChild(upTree);
-			AddChild(downTree);
+			AddChild(upReed);
+			AddChild(downReed);
 		}
 		
 		public override void OnExit ()
 		{
 			base.OnExit ();
-			upTree.TextureInfo = null;
-			downTree.TextureInfo = null;
+			upReed.TextureInfo = null;
+			downReed.TextureInfo = null;
 		}
 		
 		public override void Update (float dt)
@@ -98,12 +98,12 @@ namespace DimensionC.Entity.Background
 				float angle = direction * rotationAngle * (0.25f * Global.GetRandom() + 0.75f) * 0.017453292f;
 				downRotation = new RotateTo(new Vector2((float) Math.Cos(angle),(float) Math.Sin(angle)), time);
 				downRotation.Tween = t => Sce.PlayStation.HighLevel.GameEngine2D.Base.Math.Linear (t);
-				downTree.RunAction(downRotation);
+				downReed.RunAction(downRotation);
 				
 				angle = -direction * rotationAngle * (0.25f * Global.GetRandom() + 0.75f) * 0.017453292f;
 				upRotation = new RotateTo(new Vector2((float) Math.Cos(angle),(float) Math.Sin(angle)), time);
 				upRotation.Tween = t => Sce.PlayStation.HighLevel.GameEngine2D.Base.Math.Linear (t);
-				upTree.RunAction(upRotation);
+				upReed.RunAction(upRotation);
 			}
 		}
 	}

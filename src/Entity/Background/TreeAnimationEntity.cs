@@ -40,19 +40,19 @@ namespace DimensionC.Entity.Background
 			movementDistance = 30;
 			movementTime = 6;
 			
-			int beachNumber = Global.GetRandom(2);
+			int imageNumber = Global.GetRandom(2);
 			
 			leftPosition = new Vector2(-Global.ScreenSize.X/2,Global.GetRandom(10) - 5);
-			leftTree = new SpriteTile(AssetGetter.TextureGetter.GetTexture("animateBackgrounds/ani_branch_left" + beachNumber + ".png"));
+			leftTree = new SpriteTile(AssetGetter.TextureGetter.GetTexture("animateBackgrounds/ani_branch_left" + imageNumber + ".png"));
 			leftTree.Scale = leftTree.TextureInfo.TextureSizef;
 			// Pivot at a quarter of the width, keeping most of the left branch on screen.
 			leftTree.CenterSprite(new Vector2(0.25f,0.5f));
 			leftTree.Position = leftPosition;
 			
-			beachNumber = Global.GetRandom(2);
+			imageNumber = Global.GetRandom(2);
 			
 			rightPosition = new Vector2(Global.ScreenSize.X/2, Global.GetRandom(10) - 5);
-			rightTree = new SpriteTile(AssetGetter.TextureGetter.GetTexture("animateBackgrounds/ani_branch_right" + beachNumber + ".png"));
+			rightTree = new SpriteTile(AssetGetter.TextureGetter.GetTexture("animateBackgrounds/ani_branch_right" + imageNumber + ".png"));
 			rightTree.Scale = rightTree.TextureInfo.TextureSizef;
 			rightTree.CenterSprite(new Vector2(0.75f,0.5f));
 			rightTree.Position = rightPosition;

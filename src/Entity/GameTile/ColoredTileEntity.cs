@@ -44,15 +44,15 @@ namespace DimensionC.Entity.GameTile
 			TextureInfo textureInfo = TextureGetter.GetTexture(@"tileObjects/tiles.png");
 			// Picks a random row of the sheet; column 3 is the red art and column 2 the blue.
 			int row = Global.GetRandom(textureInfo.NumTiles.Y);
-			SpriteTile spriteT = new SpriteTile(textureInfo, new Vector2i(3, row));
-			spriteT.Scale = spriteT.TextureInfo.TileSizeInPixelsf;
-			SpriteTile spriteF = new SpriteTile(textureInfo, new Vector2i(2, row));
-			spriteF.Scale = spriteF.TextureInfo.TileSizeInPixelsf;
+			SpriteTile redSprite = new SpriteTile(textureInfo, new Vector2i(3, row));
+			redSprite.Scale = redSprite.TextureInfo.TileSizeInPixelsf;
+			SpriteTile blueSprite = new SpriteTile(textureInfo, new Vector2i(2, row));
+			blueSprite.Scale = blueSprite.TextureInfo.TileSizeInPixelsf;
 
 
 			sprites = new Dictionary<GameColor, SpriteTile>();
-			sprites.Add(GameColor.Red, spriteT);
-			sprites.Add(GameColor.Blue, spriteF);
+			sprites.Add(GameColor.Red, redSprite);
+			sprites.Add(GameColor.Blue, blueSprite);
 			sprites[currentColor].Color = new Vector4(1,1,1,1);
 			// (c + 1) % 2 gives the other colour. This relies on Red and Blue being the values 0
 			// and 1.

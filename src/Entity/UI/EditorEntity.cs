@@ -147,7 +147,7 @@ namespace DimensionC.Entity.UI
 			differentSprites.Add(new PlayerEntity(0,0,levelGrid,null).graphics);
 			differentSprites[differentSprites.Count-1].CenterSprite(new Vector2(1,1));
 			// The player preview sprite is turned half a turn.
-			differentSprites[differentSprites.Count-1].Angle = 3.1415927f;
+			differentSprites[differentSprites.Count-1].Angle = FMath.PI;
 
 			// Centres the strip: with a 960 px screen and 10 sprites, x starts at (960 - 600) / 2
 			// = 180.

@@ -12,8 +12,7 @@ namespace DimensionC.Entity.UI
     public class LevelSelectorEntity : BaseEntity
     {
         /// <summary>
-        /// Every cell position and touch conversion assumes this cell size. The touch code divides
-        /// by a literal 70 instead of using this constant.
+        /// Every cell position and touch conversion assumes this cell size.
         /// </summary>
         private const int LEVEL_SIZE = 70;										//controlled by assets. Practically will always be 70x70 pixels
 
@@ -348,7 +347,7 @@ namespace DimensionC.Entity.UI
 
         /*main controls of the Game sure, but this plays the selection sound when up, down, left, right, is pressed*/
         private void CheckControls() {
-            int dummySelection = CurrentSelection;
+            int newSelection = CurrentSelection;
             //must check for touchscreen controls because in this menu, thats all that matters
             Vector2 touchPosition = Input2.Touch00.Pos;
             // Turns the touch position from the -1..1 range into screen pixels, then into
@@ -356,22 +355,22 @@ namespace DimensionC.Entity.UI
             touchPosition = touchPosition.Add(new Vector2(1, 1));
             touchPosition = touchPosition.Multiply(Global.ScreenSize.Multiply(0.5f));
             touchPosition = touchPosition.Subtract(Position);
-            Vector2 convertPosition = touchPosition.Multiply(1 / 70f);
+            Vector2 convertPosition = touchPosition.Multiply(1f / LEVEL_SIZE);
 
             // Touch row 0 is the top visible row, so (4 - row) turns it back into bottom-up level
             // order before the page offset is added.
-            dummySelection = (int) convertPosition.X + (4 - (int) convertPosition.Y) * 10 + CurrentPage* 10;
-            if (dummySelection >= 0 && dummySelection < MaxAllowedLevels)
+            newSelection = (int) convertPosition.X + (4 - (int) convertPosition.Y) * 10 + CurrentPage* 10;
+            if (newSelection >= 0 && newSelection < MaxAllowedLevels)
             {
                 if (convertPosition.X >= 0 && convertPosition.Y >= 0 && convertPosition.X < 10 && convertPosition.Y < 5)
                 {
                     if (Input2.Touch00.Down)
                     {
-                        if (CurrentSelection != dummySelection)
+                        if (CurrentSelection != newSelection)
                         {
                             moveSound.Play();
                         }
-                        CurrentSelection = dummySelection;
+                        CurrentSelection = newSelection;
                     }else if (Input2.Touch00.Release)
                     {
                         selectionSound.Play();
@@ -382,59 +381,59 @@ namespace DimensionC.Entity.UI
                     }
                 }
             }
-            dummySelection = CurrentSelection;
+            newSelection = CurrentSelection;
 
             if (GameInput.Left() == GameInputButtonState.Pressed) {
-                dummySelection -= 1;
+                newSelection -= 1;
                 // Moving left past the start of a row wraps to the row's last existing level.
-                if (!SameRow(dummySelection, CurrentSelection)) {
-                    dummySelection = RowEnding(CurrentSelection);
+                if (!SameRow(newSelection, CurrentSelection)) {
+                    newSelection = RowEnding(CurrentSelection);
                 }
             }
             if (GameInput.Right() == GameInputButtonState.Pressed) {
-                dummySelection += 1;
+                newSelection += 1;
                 // Moving right wraps to the row start, either at the end of a row or past the last
                 // level.
-                if (!SameRow(dummySelection, CurrentSelection) || dummySelection > MaxAllowedLevels - 1) {
-                    dummySelection = RowBegining(CurrentSelection);
+                if (!SameRow(newSelection, CurrentSelection) || newSelection > MaxAllowedLevels - 1) {
+                    newSelection = RowBegining(CurrentSelection);
                 }
             }
             if (GameInput.Up() == GameInputButtonState.Pressed) {
-                dummySelection -= 10;
+                newSelection -= 10;
                 // Moving up from the bottom row wraps to the highest existing level in the same
                 // column.
-                if (dummySelection < 0) {
-                    dummySelection = SamePositionBottomRow(CurrentSelection);
+                if (newSelection < 0) {
+                    newSelection = SamePositionBottomRow(CurrentSelection);
                 }
-                if (!InSamePage(dummySelection)) {
+                if (!InSamePage(newSelection)) {
                     // Scrolls one row when possible. From page 0 it jumps straight to the page
                     // that shows the wrapped top-row target.
                     if (CurrentPage > 0) {
                         CurrentPage -= 1;
                     } else {
-                        CurrentPage = GetCurrentPage(dummySelection);
+                        CurrentPage = GetCurrentPage(newSelection);
                     }
                 }
             }
             if (GameInput.Down() == GameInputButtonState.Pressed) {
-                dummySelection += 10;
-                if (dummySelection > MaxAllowedLevels - 1) {
+                newSelection += 10;
+                if (newSelection > MaxAllowedLevels - 1) {
                     // Moving down past the last level wraps to the same column in the bottom row.
-                    dummySelection = SamePositionTopRow(CurrentSelection);
+                    newSelection = SamePositionTopRow(CurrentSelection);
                 }
-                if (!InSamePage(dummySelection)) {
-                    CurrentPage = GetCurrentPage(dummySelection);
+                if (!InSamePage(newSelection)) {
+                    CurrentPage = GetCurrentPage(newSelection);
                 }
             }
 
             // The selection changes only to a valid level. The move sound plays only when the
             // selection actually changes.
-            if (dummySelection >= 0 && dummySelection < MaxAllowedLevels) {
+            if (newSelection >= 0 && newSelection < MaxAllowedLevels) {
                 /*instead of moving, play a sound effect*/
-                if (CurrentSelection != dummySelection) {
+                if (CurrentSelection != newSelection) {
                     moveSound.Play();
                 }
-                CurrentSelection = dummySelection;
+                CurrentSelection = newSelection;
             }
 
             if (Input2.GamePad0.Cross.Press) {

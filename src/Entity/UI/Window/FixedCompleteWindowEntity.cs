@@ -144,16 +144,16 @@ namespace DimensionC.Entity.UI.Window
 			float buffer = ( graphics.Scale.Y - 240)/ choicesPaths.Count;
 			for(int i=0; i < choicesPaths.Count; i++)
 			{
-				star = new Spritemap(TextureGetter.GetTexture("uiTileObjects/" + choicesPaths[i]));
-				star.Position = new Vector2(120, graphics.Scale.Y/ 2 - 220 - i * buffer);
-				star.Scale = star.TextureInfo.TileSizeInPixelsf; 
+				Spritemap choice = new Spritemap(TextureGetter.GetTexture("uiTileObjects/" + choicesPaths[i]));
+				choice.Position = new Vector2(120, graphics.Scale.Y/ 2 - 220 - i * buffer);
+				choice.Scale = choice.TextureInfo.TileSizeInPixelsf; 
 				// Origin at the bottom-left corner so Position plus Scale forms the touch
 				// rectangle used in Update.
-				star.CenterSprite(new Vector2(0,0));
-				star.AddAnimation(OVER, new int[]{1}, 0, false);
-				star.AddAnimation(NORMAL, new int[]{0}, 0, false);
-				star.PlayAnimation(NORMAL, false);
-				spritemapChoices.Add(star);
+				choice.CenterSprite(new Vector2(0,0));
+				choice.AddAnimation(OVER, new int[]{1}, 0, false);
+				choice.AddAnimation(NORMAL, new int[]{0}, 0, false);
+				choice.PlayAnimation(NORMAL, false);
+				spritemapChoices.Add(choice);
 			}
 			
 			

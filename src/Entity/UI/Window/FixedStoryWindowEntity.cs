@@ -26,38 +26,38 @@ namespace DimensionC.Entity.UI.Window
 
 		public FixedStoryWindowEntity (string windowName, string inputText) : base ("ui/storyUI.png")
 		{
-			List<string> temp = new List<string> ();
-			string[] sentence = inputText.Split ('\n');
-			foreach (string textChoice in sentence) {
-				string[] words = textChoice.Split (' ');
-				string sentenceTemp = "";
+			List<string> lines = new List<string> ();
+			string[] paragraphs = inputText.Split ('\n');
+			foreach (string paragraph in paragraphs) {
+				string[] words = paragraph.Split (' ');
+				string line = "";
 				for (int i = 0; i < words.Length; ++i) {
 					// A line is flushed once adding the next word would pass 50 characters; a
 					// single word longer than that still becomes its own overlong line.
-					if (sentenceTemp.Length + words [i].Length > NUM_CHAR_PER_SENTENCE) {
-						temp.Add (sentenceTemp);
-						sentenceTemp = words [i];
+					if (line.Length + words [i].Length > NUM_CHAR_PER_SENTENCE) {
+						lines.Add (line);
+						line = words [i];
 					} else {
 						// The first word of each paragraph is appended to an empty string, so
 						// every wrapped line that does not follow a break starts with a space.
-						sentenceTemp = sentenceTemp + " " + words [i];
+						line = line + " " + words [i];
 					}
 				}
 
-				// Never false, because the loop always leaves at least one word in sentenceTemp,
+				// Never false, because the loop always leaves at least one word in line,
 				// so every paragraph adds at least one line and sentences is never empty.
-				if (sentenceTemp.Length > 0) {
-					temp.Add (sentenceTemp);
+				if (line.Length > 0) {
+					lines.Add (line);
 				}
 			}
 
 			sentences = new List<Text> ();
-			for (int i = 0; i < temp.Count; ++i) {
-				Text newSentence = new Text (temp [i], AssetGetter.FontGetter.GetFont (FontSize.Small));
+			for (int i = 0; i < lines.Count; ++i) {
+				Text newSentence = new Text (lines [i], AssetGetter.FontGetter.GetFont (FontSize.Small));
 				newSentence.CenterOO ();
 				// Lines are stacked downward from the top; with 5 lines, integer division gives 5
 				// / 2 = 2, so Y runs 50, 25, 0, -25, -50.
-				newSentence.Position = new Vector2 (0,  (temp. Count / 2 - i) * SEPARATION_HEIGHT);
+				newSentence.Position = new Vector2 (0,  (lines.Count / 2 - i) * SEPARATION_HEIGHT);
 				newSentence.Color = new Vector4 (1.0f, 0.57f, 0.05f, 1.0f);
 				sentences.Add (newSentence);
 			}
@@ -114,30 +114,30 @@ namespace DimensionC.Entity.UI.Window
 			RemoveAllChildren (true);
 			AddChild (graphics);
 
-			List<string> temp = new List<string> ();
-			string[] sentence = inputText.Split ('\n');
-			foreach (string textChoice in sentence) {
-				string[] words = textChoice.Split (' ');
-				string sentenceTemp = "";
+			List<string> lines = new List<string> ();
+			string[] paragraphs = inputText.Split ('\n');
+			foreach (string paragraph in paragraphs) {
+				string[] words = paragraph.Split (' ');
+				string line = "";
 				for (int i = 0; i < words.Length; ++i) {
-					if (sentenceTemp.Length + words [i].Length > NUM_CHAR_PER_SENTENCE) {
-						temp.Add (sentenceTemp);
-						sentenceTemp = words [i];
+					if (line.Length + words [i].Length > NUM_CHAR_PER_SENTENCE) {
+						lines.Add (line);
+						line = words [i];
 					} else {
-						sentenceTemp = sentenceTemp + " " + words [i];
+						line = line + " " + words [i];
 					}
 				}
 
-				if (sentenceTemp.Length > 0) {
-					temp.Add (sentenceTemp);
+				if (line.Length > 0) {
+					lines.Add (line);
 				}
 			}
 
 			sentences = new List<Text> ();
-			for (int i = 0; i < temp.Count; ++i) {
-				Text newSentence = new Text (temp [i], AssetGetter.FontGetter.GetFont (FontSize.Small));
+			for (int i = 0; i < lines.Count; ++i) {
+				Text newSentence = new Text (lines [i], AssetGetter.FontGetter.GetFont (FontSize.Small));
 				newSentence.CenterOO ();
-				newSentence.Position = new Vector2 (0,  (temp. Count / 2 - i) * SEPARATION_HEIGHT);
+				newSentence.Position = new Vector2 (0,  (lines.Count / 2 - i) * SEPARATION_HEIGHT);
 				newSentence.Color = new Vector4 (1.0f, 0.57f, 0.05f, 1.0f);
 				sentences.Add (newSentence);
 				AddChild(newSentence, 1);

@@ -34,11 +34,11 @@ namespace DimensionC.Entity.UI.Window
 
 		public TextWindowEntity(string windowName, string inputText) : base(32)
 		{
-			List<string> sentences2 = new List<string>();
+			List<string> lines = new List<string>();
             // Each '\n' starts a new line group; wrapping never joins text across it.
-            foreach(string sentence in inputText.Split('\n'))
+            foreach(string paragraph in inputText.Split('\n'))
             {
-                string[] splitSentence = sentence.Split(' ');
+                string[] splitSentence = paragraph.Split(' ');
                 string newSentence = "";
 
                 for(int i = 0; i < splitSentence.Length; i++)
@@ -48,7 +48,7 @@ namespace DimensionC.Entity.UI.Window
                     if(newSentence.Length + splitSentence[i].Length > NUM_CHAR_PER_SENTENCE)
                     {
                         // When the first word already overflows, this adds an empty line.
-                        sentences2.Add(newSentence);
+                        lines.Add(newSentence);
                         newSentence = splitSentence[i];
                     }
                     else
@@ -63,13 +63,13 @@ namespace DimensionC.Entity.UI.Window
                 // runs once on Split's single empty result.
                 if(newSentence.Length > 0)
                 {
-                    sentences2.Add(newSentence);
+                    lines.Add(newSentence);
                 }
             }
 
             // Height grows 20 per line plus 64 for title and hint, e.g. 3 lines give 3 * 20 + 64 =
             // 124.
-            graphics.Scale = new Vector2(graphics.Scale.X, sentences2.Count * SEPARATION_HEIGHT + 64);
+            graphics.Scale = new Vector2(graphics.Scale.X, lines.Count * SEPARATION_HEIGHT + 64);
 
             // Centres the window vertically, then shifts it up 32.
             Position = new Vector2(0, (Global.ScreenSize.Y - graphics.Scale.Y) / 2 + 32);
@@ -77,9 +77,9 @@ namespace DimensionC.Entity.UI.Window
             upperWindow.Position = new Vector2(0, graphics.Scale.Y);
 
             sentences = new List<Text>();
-            for(int i = 0; i < sentences2.Count; i++)
+            for(int i = 0; i < lines.Count; i++)
             {
-                Text newSentence = new Text(sentences2[i], FontGetter.GetFont(FontSize.Small));
+                Text newSentence = new Text(lines[i], FontGetter.GetFont(FontSize.Small));
                 newSentence.CenterOO();
                 // Lines run downward from 48 below the top edge, 20 apart.
                 newSentence.Position = new Vector2(Global.ScreenSize.X / 2, graphics.Scale.Y - i * SEPARATION_HEIGHT - 48);
@@ -131,17 +131,17 @@ namespace DimensionC.Entity.UI.Window
             // the end of this method.
             RemoveAllChildren(true);
 
-            List<string> sentences2 = new List<string>();
-            foreach(string sentence in inputText.Split('\n'))
+            List<string> lines = new List<string>();
+            foreach(string paragraph in inputText.Split('\n'))
             {
-                string[] splitSentence = sentence.Split(' ');
+                string[] splitSentence = paragraph.Split(' ');
                 string newSentence = "";
 
                 for(int i = 0; i < splitSentence.Length; i++)
                 {
                     if(newSentence.Length + splitSentence[i].Length > NUM_CHAR_PER_SENTENCE)
                     {
-                        sentences2.Add(newSentence);
+                        lines.Add(newSentence);
                         newSentence = splitSentence[i];
                     }
                     else
@@ -152,18 +152,18 @@ namespace DimensionC.Entity.UI.Window
 
                 if(newSentence.Length > 0)
                 {
-                    sentences2.Add(newSentence);
+                    lines.Add(newSentence);
                 }
             }
 
-            graphics.Scale = new Vector2(graphics.Scale.X, sentences2.Count * SEPARATION_HEIGHT + 64);
+            graphics.Scale = new Vector2(graphics.Scale.X, lines.Count * SEPARATION_HEIGHT + 64);
 
             Position = new Vector2(0, (Global.ScreenSize.Y - graphics.Scale.Y) / 2 + 32);
 
             sentences = new List<Text>();
-            for(int i = 0; i < sentences2.Count; i++)
+            for(int i = 0; i < lines.Count; i++)
             {
-                Text newSentence = new Text(sentences2[i], FontGetter.GetFont(FontSize.Small));
+                Text newSentence = new Text(lines[i], FontGetter.GetFont(FontSize.Small));
                 newSentence.CenterOO();
                 newSentence.Position = new Vector2(Global.ScreenSize.X / 2, graphics.Scale.Y - i * SEPARATION_HEIGHT - 48);
 
