@@ -36,10 +36,10 @@ namespace DimensionC.Entity.Background
 			//generate 4 clouds in entering time
 			for (int i = 0;i<4;i++)
 			{
-				CloudAnimationEntity cae = new CloudAnimationEntity(direction);
+				CloudAnimationEntity cloud = new CloudAnimationEntity(direction);
 				// Overrides the off-screen start position set by the constructor.
-				cae.Position = new Vector2(Global.GetRandom() * Global.ScreenSize.X, Global.GetRandom() * Global.ScreenSize.Y);
-				(Director.Instance.CurrentScene as World.BaseWorld).AddGameEntity(cae);
+				cloud.Position = new Vector2(Global.GetRandom() * Global.ScreenSize.X, Global.GetRandom() * Global.ScreenSize.Y);
+				(Director.Instance.CurrentScene as World.BaseWorld).AddGameEntity(cloud);
 			}
 		}
 		

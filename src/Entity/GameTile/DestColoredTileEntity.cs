@@ -49,12 +49,12 @@ namespace DimensionC.Entity.GameTile
 			
 			// Both colours share one random row so the variant stays the same when the tile
 			// changes colour.
-			int randNum0to2 = Global.GetRandom(textureInfo.NumTiles.Y);
-			SpriteTile redSprite = new SpriteTile(textureInfo, new Vector2i(9, randNum0to2));
+			int row = Global.GetRandom(textureInfo.NumTiles.Y);
+			SpriteTile redSprite = new SpriteTile(textureInfo, new Vector2i(9, row));
 			
 			redSprite.Scale = redSprite.TextureInfo.TileSizeInPixelsf;
 			
-			SpriteTile blueSprite = new SpriteTile(textureInfo, new Vector2i(8, randNum0to2));
+			SpriteTile blueSprite = new SpriteTile(textureInfo, new Vector2i(8, row));
 			
 			blueSprite.Scale = blueSprite.TextureInfo.TileSizeInPixelsf;
 			

@@ -117,12 +117,10 @@ namespace DimensionC.Entity.UI.Window {
 					// space.
 					Vector2 testPos = touchingPos.Subtract(this.Position);
 					for (int i = 0; i < textChoices.Count; i++) {
-						Vector2 lphPos;
-						Vector2 rphPos;
-						lphPos = (textChoices[i].Position.Subtract(textChoices[i].Origin));
-						rphPos = textChoices[i].Position;
-						Bounds2 bdsToCheck = new Bounds2(lphPos, (rphPos.Add(new Vector2(textChoices[i].Width, textChoices[i].Height))));
-						if (bdsToCheck.IsInside(testPos)) {
+						Vector2 lowerLeft = textChoices[i].Position.Subtract(textChoices[i].Origin);
+						Vector2 textPosition = textChoices[i].Position;
+						Bounds2 bounds = new Bounds2(lowerLeft, textPosition.Add(new Vector2(textChoices[i].Width, textChoices[i].Height)));
+						if (bounds.IsInside(testPos)) {
 							currentIndex = i;
 							this.UpdateList();
 							CrossPressed();
