@@ -146,17 +146,17 @@ namespace DimensionC.Entity
 			feetSounds = new List<Audio.SoundPlayer>();
 			for(int i = 1; i <= 2; i++)
 			{
-				Audio.SoundPlayer temp = SoundGetter.GetSoundPlayer("game/feet" + i + ".wav");
-				temp.Volume = 0.25f;
-				feetSounds.Add(temp);
+				Audio.SoundPlayer sound = SoundGetter.GetSoundPlayer("game/feet" + i + ".wav");
+				sound.Volume = 0.25f;
+				feetSounds.Add(sound);
 			}
 			
 			moveSounds = new List<Audio.SoundPlayer>();
 			for(int i = 1; i <= 4; i++)
 			{
-				Audio.SoundPlayer temp = SoundGetter.GetSoundPlayer("game/move" + i + ".wav");
-				temp.Volume = 0.35f;
-				moveSounds.Add(temp);
+				Audio.SoundPlayer sound = SoundGetter.GetSoundPlayer("game/move" + i + ".wav");
+				sound.Volume = 0.35f;
+				moveSounds.Add(sound);
 			}
 			numberOfMaxSoundMoves = new List<int>(){8, 9, 10};
 			numberOfSoundMoves = numberOfMaxSoundMoves[Global.GetRandom(numberOfMaxSoundMoves.Count)];
@@ -164,9 +164,9 @@ namespace DimensionC.Entity
 			fursturationSounds = new List<Audio.SoundPlayer>();
 			for(int i = 1; i <= 2; i++)
 			{
-				Audio.SoundPlayer temp = SoundGetter.GetSoundPlayer("game/frustration" + i + ".wav");
-				temp.Volume = 0.35f;
-				fursturationSounds.Add(temp);
+				Audio.SoundPlayer sound = SoundGetter.GetSoundPlayer("game/frustration" + i + ".wav");
+				sound.Volume = 0.35f;
+				fursturationSounds.Add(sound);
 			}
 			undoSound = SoundGetter.GetSoundPlayer("game/undo.wav");
 			undoSound.Volume = 0.3f;
@@ -176,19 +176,19 @@ namespace DimensionC.Entity
 		
 		private void DestroySoundEffects()
 		{
-			foreach(Audio.SoundPlayer temp in feetSounds)
+			foreach(Audio.SoundPlayer sound in feetSounds)
 			{
-				temp.Dispose();
+				sound.Dispose();
 			}
 			feetSounds.RemoveRange(0, feetSounds.Count);
-			foreach(Audio.SoundPlayer temp in moveSounds)
+			foreach(Audio.SoundPlayer sound in moveSounds)
 			{
-				temp.Dispose();
+				sound.Dispose();
 			}
 			moveSounds.RemoveRange(0, moveSounds.Count);
-			foreach(Audio.SoundPlayer temp in fursturationSounds)
+			foreach(Audio.SoundPlayer sound in fursturationSounds)
 			{
-				temp.Dispose();
+				sound.Dispose();
 			}
 			fursturationSounds.RemoveRange(0, fursturationSounds.Count);
 			undoSound.Dispose();
